@@ -1,0 +1,14 @@
+namespace Evlemex.OpenCoop
+{
+    public interface ICreateGameController
+    {
+        /// <summary>
+        /// ICreateGameView declares a matching read-only LobbyPassword property.
+        /// </summary>
+        string LobbyPassword { get; }
+
+        void Initialize();
+
+        void Dispose();
+    }
+}

@@ -1,0 +1,14 @@
+namespace Evlemex.OpenCoop
+{
+    public interface IInvitationController
+    {
+        void Initialize();
+
+        void Dispose();
+
+        /// <summary>
+        /// No Hide is declared; IInvitationView has Hide and HideInvitationPanel instead.
+        /// </summary>
+        void Show();
+    }
+}

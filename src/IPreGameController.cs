@@ -1,0 +1,12 @@
+namespace Evlemex.OpenCoop
+{
+	public interface IPreGameController
+	{
+        void Initialize();
+
+        /// <summary>
+        /// Dispose is not IDisposable, so it must be called explicitly.
+        /// </summary>
+        void Dispose();
+    }
+}

@@ -1,0 +1,25 @@
+namespace Evlemex.OpenCoop.Installer
+{
+    public class BaseInstallerFromResolve<TContractFacade, TConcreteFacade> : BaseInstallerUtils
+        where TContractFacade : class 
+        where TConcreteFacade : TContractFacade
+    {
+        [UnityEngine.SerializeField, UnityEngine.Header("Facade")] 
+        protected Enums.Mode mode;
+        
+        public override void InstallBindings()
+        {
+            Container
+                .Bind<TContractFacade>()
+                .FromSubContainerResolve()
+                .ByMethod(InstallSystem)
+                .AsSingle();
+        }
+
+        protected virtual void InstallSystem(Zenject.DiContainer subContainer)
+        {
+            this.subContainer = subContainer;
+            BindContractAndSubstitutionWithModeFromResolve<TContractFacade, TConcreteFacade>(mode);
+        }
+    }
+}

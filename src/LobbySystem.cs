@@ -1,0 +1,13 @@
+namespace Evlemex.OpenCoop
+{
+    /// <summary>
+    /// Has no state or behavior.
+    /// </summary>
+    public class LobbySystem : ILobbySystem
+    {
+        public LobbySystem()
+        {
+
+        }
+    }
+}

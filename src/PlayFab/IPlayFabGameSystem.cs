@@ -1,0 +1,10 @@
+namespace Evlemex.OpenCoop.PlayFab
+{
+    public interface IPlayFabGameSystem
+    {
+        /// <summary>
+        /// Single setup call; no matching teardown is declared.
+        /// </summary>
+        void Initialize();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Evlemex.OpenCoop.PlayFab
+{
+    public interface IPlayFabGameSystemFacade
+    {
+        /// <summary>
+        /// Same single member as IPlayFabGameSystem.
+        /// </summary>
+        void Initialize();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Evlemex.OpenCoop.PlayerReflection
+{
+    public interface IPlayerReflectionSystemFacade
+    {
+        /// <summary>
+        /// Same single member as IPlayerReflectionSystem.
+        /// </summary>
+        void OnAnimation(uint player);
+    }
+}

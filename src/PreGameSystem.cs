@@ -1,0 +1,12 @@
+namespace Evlemex.OpenCoop
+{
+    /// <summary>
+    /// Has no state or behavior.
+    /// </summary>
+    public class PreGameSystem : IPreGameSystem
+    {
+        public PreGameSystem()
+        {
+        }
+    }
+}

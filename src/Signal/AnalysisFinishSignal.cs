@@ -1,0 +1,9 @@
+using Evlemex.Signal;
+
+namespace Evlemex.OpenCoop.Signal
+{
+    public class AnalysisFinishSignal : ICustomSignal
+    {
+
+    }
+}

@@ -1,0 +1,8 @@
+using Evlemex.Signal;
+
+namespace Evlemex.OpenCoop.Signal
+{
+    public class LeaveChatNetworkSignal : ICustomSignal
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Evlemex.States;
+using UnityEngine;
+
+namespace Evlemex.OpenCoop.States
+{
+	public class CreateGameState : CompositeComponent
+	{
+		//  PROPERTIES
+
+		//  FIELDS
+
+		//  CONSTRUCTORS
+
+		//  METHODS
+	}
+}

@@ -1,0 +1,18 @@
+using Zenject;
+
+namespace Evlemex.OpenCoop.States
+{
+	public class GameRoot : Root<GameStateFactory>
+	{
+		//  PROPERTIES
+
+		//  FIELDS
+
+		// CONSTRUCTORS
+
+		public GameRoot(DiContainer container) : base(container) { }
+
+
+		//  METHODS
+	}
+}

@@ -1,0 +1,17 @@
+using Zenject;
+
+namespace Evlemex.OpenCoop.States
+{
+	public class LobbyRoot : Root<LobbyStateFactory>
+	{
+		//  PROPERTIES
+
+		//  FIELDS
+
+		//	CONSTRUCTORS
+
+		public LobbyRoot(DiContainer container) : base(container) { }
+
+		//  METHODS
+	}
+}

@@ -1,0 +1,17 @@
+using Zenject;
+
+namespace Evlemex.OpenCoop.States
+{
+	public class MainMenuRoot : Root<MainMenuStateFactory>
+	{
+		//  PROPERTIES
+
+		//  FIELDS
+
+		//	CONSTRUCTORS
+
+		public MainMenuRoot(DiContainer container) : base(container) { }
+
+		//  METHODS
+	}
+}

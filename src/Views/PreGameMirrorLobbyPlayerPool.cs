@@ -1,0 +1,29 @@
+using Evlemex.OpenCoop.MirrorAsset;
+using Zenject;
+
+namespace Evlemex.OpenCoop.Views
+{
+    public class PreGameMirrorLobbyPlayerPool<T> : MonoMemoryPool<EvlemexNetworkRoomPlayer, T> where T : PreGameMirrorLobbyPlayer
+    {
+        protected override void OnCreated(T button)
+        {
+            base.OnCreated(button);
+        }
+
+        protected override void Reinitialize(EvlemexNetworkRoomPlayer networkConnection, T button)
+        {
+            button.Initialize(networkConnection);
+        }
+
+        protected override void OnDespawned(T button)
+        {
+            button.Deinitialize();
+            base.OnDespawned(button);
+        }
+
+        public void OnReadyStatusChanged(bool status, T button)
+        {
+            button.OnReadyStatusChanged(status);
+        }
+    }
+}
