@@ -1,5 +1,6 @@
 using PlayFab.Multiplayer;
 using Evlemex.OpenCoop.PlayFab;
+using Evlemex.OpenCoop.MirrorAsset;
 using Evlemex.OpenCoop.Signal;
 using Evlemex.Signal;
 using Evlemex.States;

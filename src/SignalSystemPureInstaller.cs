@@ -9,7 +9,7 @@ namespace Evlemex.OpenCoop
     /// Plain installer counterpart that needs no scene object; it declares only the analysis, scene
     /// stack and search signals.
     /// </summary>
-    public class SignalSystemPureInstaller : Installer<SignalSystemPureInstaller>
+    public class SignalSystemPureInstaller : Zenject.Installer<SignalSystemPureInstaller>
     {
         private DiContainer subContainer;
         public override void InstallBindings()

@@ -1,6 +1,6 @@
 using Mirror;
 using Evlemex.OpenCoop.MirrorAsset;
-using Evlemex.OpenCoop.Keys.Keys;
+using Evlemex.OpenCoop.Keys;
 using System.Collections.Generic;
 using Zenject;
 using Evlemex.OpenCoop.NetworkSendFile;

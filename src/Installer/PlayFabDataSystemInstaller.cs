@@ -10,6 +10,13 @@ namespace Evlemex.OpenCoop.Installer
     {
         [SerializeField, Header("Systems")] 
         private Mode playFabDataMode;
+
+        // Resolved at start, so PlayFabDataSystem's login subscription is live before any login.
+        public override void InstallBindings()
+        {
+            Container.Bind<IPlayFabDataSystemFacade>().FromSubContainerResolve().ByMethod(InstallSystem).AsSingle().NonLazy();
+        }
+
         protected override void InstallSystem(DiContainer subContainer)
         {
             base.InstallSystem(subContainer);

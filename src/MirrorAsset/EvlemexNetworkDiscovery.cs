@@ -5,7 +5,7 @@ using Mirror;
 using Mirror.Discovery;
 using Evlemex.OpenCoop.Signal;
 using Evlemex.Signal;
-using Evlemex.UI.View;
+using Evlemex.UI;
 using UnityEngine;
 using Zenject;
 

@@ -322,7 +322,7 @@ namespace Evlemex.OpenCoop.MirrorAsset
             clientIndex++;
             
             Debug.Log("EvlemexNetworkManager::OnServerAddPlayer");
-            if (Utils.IsSceneActive(RoomScene))
+            if (Mirror.Utils.IsSceneActive(RoomScene))
             {
                 // A full room silently adds no player. The same applies when the room player
                 // prefab is not set up.

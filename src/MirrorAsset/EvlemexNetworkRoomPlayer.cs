@@ -1,6 +1,6 @@
 using Mirror;
 using Evlemex.OpenCoop.HybridLagCompensation;
-using Evlemex.OpenCoop.Keys.Keys;
+using Evlemex.OpenCoop.Keys;
 using Evlemex.OpenCoop.NetworkRandom;
 using Evlemex.OpenCoop.NetworkSendFile;
 using Evlemex.OpenCoop.NetworkSpawn;

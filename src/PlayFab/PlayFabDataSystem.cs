@@ -1,13 +1,13 @@
 using PlayFab;
 using PlayFab.ClientModels;
 using PlayFab.Json;
-using Evlemex.OpenCoop.Keys.Keys;
 using Evlemex.OpenCoop.Signal;
 using Evlemex.Signal;
 using UnityEngine;
 
 namespace Evlemex.OpenCoop.PlayFab
 {
+    using static Evlemex.OpenCoop.Keys.Keys;
     /// <summary>
     /// Writes and reads this player's user data on the backend.
     /// </summary>

@@ -27,14 +27,14 @@ namespace Evlemex.OpenCoop.PlayFab
         private readonly IPlayFabLobbySystemSettings playFabLobbySystemSettings;
         private readonly IPlayFabLoginSystemSettings playFabLoginSystemSettings;
         private readonly ISearchProperty searchProperty;
-        private States.IRoot rootFacade;
+        private Evlemex.States.IRoot rootFacade;
         public PlayFabLobbySystem(EvlemexNetworkRoomManager evlemexNetworkRoomManager,
             ISignalSystemFacade signalSystemFacade,
             IPlayFabLobbySystemSettings playFabLobbySystemSettings,
             EvlemexNetworkDiscovery evlemexNetworkDiscovery,
             ISearchProperty searchProperty,
             IPlayFabLoginSystemSettings playFabLoginSystemSettings,
-            States.IRoot rootFacade)
+            Evlemex.States.IRoot rootFacade)
         {
             this.evlemexNetworkRoomManager = evlemexNetworkRoomManager;
             this.signalSystemFacade = signalSystemFacade;

@@ -2,7 +2,7 @@ using Zenject;
 
 namespace Evlemex.OpenCoop.States
 {
-	public class GameRoot : Root<GameStateFactory>
+	public class GameRoot : Evlemex.States.Root<GameStateFactory>
 	{
 		//  PROPERTIES
 

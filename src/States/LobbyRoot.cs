@@ -2,7 +2,7 @@ using Zenject;
 
 namespace Evlemex.OpenCoop.States
 {
-	public class LobbyRoot : Root<LobbyStateFactory>
+	public class LobbyRoot : Evlemex.States.Root<LobbyStateFactory>
 	{
 		//  PROPERTIES
 

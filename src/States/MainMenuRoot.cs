@@ -2,7 +2,7 @@ using Zenject;
 
 namespace Evlemex.OpenCoop.States
 {
-	public class MainMenuRoot : Root<MainMenuStateFactory>
+	public class MainMenuRoot : Evlemex.States.Root<MainMenuStateFactory>
 	{
 		//  PROPERTIES
 

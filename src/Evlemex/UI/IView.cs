@@ -1,0 +1,11 @@
+namespace Evlemex.UI
+{
+	public interface IView
+	{
+		//  METHODS
+
+		void Show();
+
+		void Hide();
+	}
+}

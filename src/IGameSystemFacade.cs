@@ -1,0 +1,6 @@
+namespace Evlemex.OpenCoop
+{
+    public interface IGameSystemFacade
+    {
+    }
+}

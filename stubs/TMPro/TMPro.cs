@@ -1,0 +1,75 @@
+// Stand-in for TextMeshPro's TMP_Text/TextMeshProUGUI, TMP_InputField and TMP_Dropdown: the text,
+// colour, input and option state the views read and write.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public class TMP_Text : Graphic
+    {
+        private string textField = "";
+        public virtual string text { get => textField; set => textField = value ?? ""; }
+    }
+
+    public class TextMeshProUGUI : TMP_Text { }
+
+    public class TMP_InputField : Selectable
+    {
+        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
+        [Serializable] public class SubmitEvent : UnityEvent<string> { }
+
+        private string textField = "";
+        public bool readOnly { get; set; }
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+
+        /// <summary>Setting a different text fires onValueChanged.</summary>
+        public string text
+        {
+            get => textField;
+            set
+            {
+                value ??= "";
+                if (textField == value) return;
+                textField = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+    }
+
+    public class TMP_Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            public string text { get; set; }
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+        }
+
+        [Serializable] public class DropdownEvent : UnityEvent<int> { }
+
+        private int valueField;
+        public List<OptionData> options { get; set; } = new List<OptionData>();
+        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+
+        /// <summary>Kept within the options; a different value fires onValueChanged.</summary>
+        public int value
+        {
+            get => valueField;
+            set
+            {
+                int v = options.Count == 0 ? value : Math.Clamp(value, 0, options.Count - 1);
+                if (v == valueField) return;
+                valueField = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+
+        public void AddOptions(List<string> texts) { foreach (string t in texts) options.Add(new OptionData(t)); }
+        public void ClearOptions() { options.Clear(); valueField = 0; }
+    }
+}
