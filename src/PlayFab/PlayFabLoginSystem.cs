@@ -52,6 +52,7 @@ namespace Evlemex.OpenCoop.PlayFab
 
         public void PlayFabLoginWithNewCustomID()
         {
+            GetUniqueID(true);
             PlayFabClientAPI.LoginWithCustomID(CreateCustomID(), OnLoginSuccess, OnLoginFailure);
         }
 

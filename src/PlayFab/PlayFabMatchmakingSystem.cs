@@ -19,6 +19,11 @@ namespace Evlemex.OpenCoop.PlayFab
 
         private readonly IPlayFabLoginSystemSettings playFabLoginSystemSettings;
 
+        /// <summary>
+        /// The ticket this player last created or joined.
+        /// </summary>
+        public string TicketId { get; private set; }
+
         public PlayFabMatchmakingSystem(IPlayFabLoginSystemSettings playFabLoginSystemSettings)
         {
             this.playFabLoginSystemSettings = playFabLoginSystemSettings;
@@ -44,7 +49,11 @@ namespace Evlemex.OpenCoop.PlayFab
                 QueueName = QueueName
             };
             PlayFabMultiplayerAPI.CreateMatchmakingTicket(request,
-                result => Debug.Log($"[PlayFabMatchmakingSystem] Ticket created: {result.TicketId}"), OnError);
+                result =>
+                {
+                    TicketId = result.TicketId;
+                    Debug.Log($"[PlayFabMatchmakingSystem] Ticket created: {TicketId}");
+                }, OnError);
         }
 
         public void JointToTicket(string ticketID)
@@ -57,7 +66,11 @@ namespace Evlemex.OpenCoop.PlayFab
                 TicketId = ticketID
             };
             PlayFabMultiplayerAPI.JoinMatchmakingTicket(request,
-                result => Debug.Log($"[PlayFabMatchmakingSystem] Joined ticket: {ticketID}"), OnError);
+                result =>
+                {
+                    TicketId = ticketID;
+                    Debug.Log($"[PlayFabMatchmakingSystem] Joined ticket: {ticketID}");
+                }, OnError);
         }
 
         public void GetTicket(string ticketID, Action<GetMatchmakingTicketResult> resultCallback)

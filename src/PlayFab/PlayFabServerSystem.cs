@@ -37,7 +37,7 @@ namespace Evlemex.OpenCoop.PlayFab
         /// </summary>
         public void ConfigureServer()
         {
-            IList<GamePort> gamePorts = PlayFabMultiplayerAgentAPI.GetGameServerConnectionInfo().GamePortsConfiguration;
+            IList<GamePort> gamePorts = PlayFabMultiplayerAgentAPI.GetGameServerConnectionInfo()?.GamePortsConfiguration;
             if (gamePorts == null || gamePorts.Count == 0)
             {
                 Debug.LogError("[PlayFabServerSystem] The agent gives no game port");

@@ -45,7 +45,6 @@ namespace Evlemex.OpenCoop.Services
                 return string.Empty;
             }
 
-            CancelTicket();
             byte[] ticket = new byte[MaxTicketSize];
             authTicket = SteamUser.GetAuthSessionTicket(ticket, ticket.Length, out uint ticketSize);
             return Convert.ToHexString(ticket, 0, (int)ticketSize);
