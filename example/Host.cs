@@ -89,7 +89,10 @@ namespace OpenCoop.Example
                 typeof(Evlemex.UI.View).Assembly, typeof(GameObject).Assembly
             };
             var methods = new List<(int rank, MethodInfo method)>();
-            foreach (Assembly assembly in assemblies.Where(a => !a.IsDynamic))
+            string unity = typeof(GameObject).Assembly.FullName;
+            // Only assemblies built against the engine can carry its attribute.
+            foreach (Assembly assembly in assemblies.Where(a => !a.IsDynamic
+                && (a.FullName == unity || a.GetReferencedAssemblies().Any(r => r.FullName == unity))))
             {
                 Type[] types;
                 try { types = assembly.GetTypes(); }

@@ -462,9 +462,8 @@ namespace Evlemex.OpenCoop.PlayFab
 
         public void JoinDirectLobby(string ipAdress)
         {
-            // Only settings are changed. The room manager's networkAddress is not set here, so
-            // StartClient uses whatever it already holds.
             playFabLobbySystemSettings.Address = ipAdress;
+            evlemexNetworkRoomManager.networkAddress = ipAdress;
             evlemexNetworkRoomManager.StartClient();
         }
         #endregion

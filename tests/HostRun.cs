@@ -1,0 +1,65 @@
+// Test helper: runs the example host in-process, as the program joins itself, on a fresh data
+// folder, with its console output captured; an exception the engine caught fails the test.
+using System;
+using System.IO;
+using OpenCoop.Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace OpenCoop.Tests
+{
+    public sealed class HostRun : IDisposable
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly TextWriter previousOut;
+        private int mark;
+
+        public Host Host { get; }
+        public string DataFolder { get; }
+
+        private HostRun(string dataFolder, string[] options)
+        {
+            DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("opencoop-").FullName;
+            previousOut = Console.Out;
+            Console.SetOut(output);
+            string[] args = new string[options.Length + 2];
+            options.CopyTo(args, 0);
+            args[options.Length] = "--data";
+            args[options.Length + 1] = DataFolder;
+            Host = Host.Start(args);
+        }
+
+        /// <summary>Starts the host with these options on a new data folder.</summary>
+        public static HostRun Start(params string[] options) => new HostRun(null, options);
+
+        /// <summary>Starts the host again on a data folder an earlier run used.</summary>
+        public static HostRun StartIn(string dataFolder, params string[] options) => new HostRun(dataFolder, options);
+
+        /// <summary>Everything printed since the run started.</summary>
+        public string Output => output.ToString();
+
+        /// <summary>Runs the commands as typed into the host and returns what they printed.</summary>
+        public string Run(params string[] commands)
+        {
+            foreach (string command in commands)
+            {
+                Host.Run(command);
+            }
+            string all = output.ToString();
+            string printed = all.Substring(mark);
+            mark = all.Length;
+            return printed;
+        }
+
+        public string Screen() => Run("screen");
+
+        public void Dispose()
+        {
+            Host.Stop();
+            Console.SetOut(previousOut);
+            Assert.True(EngineLoop.Exceptions.Count == 0, "the engine caught: " + string.Join("\n", EngineLoop.Exceptions));
+        }
+    }
+}
