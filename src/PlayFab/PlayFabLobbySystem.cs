@@ -115,10 +115,10 @@ namespace Evlemex.OpenCoop.PlayFab
                 { "string_key2",currentLobbyStatus.ToString() }
             };
             playFabLobbySystemSettings.CurrentLobby.TryGetOwner(out global::PlayFab.Multiplayer.PFEntityKey ownerKey);
-            // Lobby properties are owner-only too. Clients read string_key2 but never write it.
+            // Search properties are owner-only too. Clients read string_key2 but never write it.
             if (ownerKey.Id == playFabLoginSystemSettings.PlayFabAuthenticationContext.EntityId)
             {
-                UpdateLobbyData(properties);
+                UpdateSearchProperties(properties);
             }
         }
 

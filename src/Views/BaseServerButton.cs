@@ -64,6 +64,7 @@ namespace Evlemex.OpenCoop.Views
             SubscribeSignals();
             
             networkAuthenticator.SetPassword(password.text);
+            networkRoomManager.networkAddress = serverResponse.EndPoint.Address.ToString();
             networkRoomManager.StartClient();
         }
 
