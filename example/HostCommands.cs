@@ -54,7 +54,6 @@ namespace OpenCoop.Example
             (Component target, string member) = Target(path);
             switch (FieldValue(target, member))
             {
-                case TMP_InputField tmp: Invoke(() => tmp.text = text); break;
                 case InputField input: Invoke(() => input.text = text); break;
                 default: throw new CommandError($"{target.GetType().Name}.{member} is not an input field");
             }

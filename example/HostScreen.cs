@@ -69,7 +69,6 @@ namespace OpenCoop.Example
             {
                 case Behaviour b when !b.enabled: return null;
                 case TMP_Text t: return $"text {c.name}: \"{t.text}\"{Colour(t.color)}";
-                case TMP_InputField i: return $"input {c.name}: \"{i.text}\"{(i.readOnly ? " (read-only)" : "")}";
                 case InputField i: return $"input {c.name}: \"{i.text}\"{(i.readOnly ? " (read-only)" : "")}";
                 case Toggle t: return $"toggle {c.name}: {(t.isOn ? "on" : "off")}";
                 case TMP_Dropdown d:

@@ -16,7 +16,7 @@ namespace OpenCoop.Tests
         {
             using var run = HostRun.Start(options);
             run.Run(options.Length == 0 ? "click LoginViewInput.OnCreateNewCustomIDAccountClick" : "click LoginViewInput.OnLoginWithSteamAccountClick", "wait 1");
-            UserAccountInfo account = Ask<GetAccountInfoResult>(run, (ok, fail) =>
+            UserAccountInfo account = run.Ask<GetAccountInfoResult>((ok, fail) =>
                 PlayFabClientAPI.GetAccountInfo(new GetAccountInfoRequest(), ok, fail)).AccountInfo;
             run.Run("quit");
             return (run.DataFolder, account);
@@ -45,16 +45,6 @@ namespace OpenCoop.Tests
             return lines.Select((line, i) => (line, i)).Where(l => l.line.TrimStart().StartsWith("[Friend]"))
                 .Select(l => string.Join("\n", lines.Skip(l.i + 1).TakeWhile(x => Indent(x) > Indent(l.line))))
                 .ToArray();
-        }
-
-        private static T Ask<T>(HostRun run, Action<Action<T>, Action<PlayFabError>> call)
-        {
-            T result = default;
-            PlayFabError error = null;
-            call(r => result = r, e => error = e);
-            run.Run("wait 0.1");
-            Assert.True(error == null, error?.GenerateErrorReport());
-            return result;
         }
 
         [Fact]

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using OpenCoop.Example;
+using PlayFab;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,17 @@ namespace OpenCoop.Tests
         }
 
         public string Screen() => Run("screen");
+
+        /// <summary>Calls the PlayFab service as another client would, lets it answer, and fails on an error.</summary>
+        public T Ask<T>(Action<Action<T>, Action<PlayFabError>> call)
+        {
+            T result = default;
+            PlayFabError error = null;
+            call(r => result = r, e => error = e);
+            Run("wait 0.1");
+            Assert.True(error == null, error?.GenerateErrorReport());
+            return result;
+        }
 
         public void Dispose()
         {

@@ -12,19 +12,9 @@ namespace OpenCoop.Tests
 {
     public class LoginTests
     {
-        private static T Ask<T>(HostRun run, Action<Action<T>, Action<PlayFabError>> call)
-        {
-            T result = default;
-            PlayFabError error = null;
-            call(r => result = r, e => error = e);
-            run.Run("wait 0.1");
-            Assert.True(error == null, error?.GenerateErrorReport());
-            return result;
-        }
-
         /// <summary>The account the game is logged in to, asked of the PlayFab service.</summary>
         private static UserAccountInfo Account(HostRun run) =>
-            Ask<GetAccountInfoResult>(run, (ok, fail) => PlayFabClientAPI.GetAccountInfo(new GetAccountInfoRequest(), ok, fail)).AccountInfo;
+            run.Ask<GetAccountInfoResult>((ok, fail) => PlayFabClientAPI.GetAccountInfo(new GetAccountInfoRequest(), ok, fail)).AccountInfo;
 
         private static void AssertMenuShown(HostRun run)
         {
@@ -53,7 +43,7 @@ namespace OpenCoop.Tests
             UserAccountInfo account = Account(run);
             Assert.Matches("Login success.*" + account.PlayFabId, printed);
 
-            var data = Ask<GetUserDataResult>(run, (ok, fail) => PlayFabClientAPI.GetUserData(new GetUserDataRequest(), ok, fail)).Data;
+            var data = run.Ask<GetUserDataResult>((ok, fail) => PlayFabClientAPI.GetUserData(new GetUserDataRequest(), ok, fail)).Data;
             Assert.True(JsonDocument.Parse(data[Mars.PLAYER_SUIT].Value).RootElement.TryGetProperty(Mars.PLAYER_SUIT_COLOR, out _));
             Assert.True(JsonDocument.Parse(data[Mars.PLAYER_FACE].Value).RootElement.TryGetProperty(Mars.PLAYER_FACE_TYPE, out _));
 

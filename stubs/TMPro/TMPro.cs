@@ -16,29 +16,8 @@ namespace TMPro
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    public class TMP_InputField : Selectable
-    {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
-
-        private string textField = "";
-        public bool readOnly { get; set; }
-        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-
-        /// <summary>Setting a different text fires onValueChanged.</summary>
-        public string text
-        {
-            get => textField;
-            set
-            {
-                value ??= "";
-                if (textField == value) return;
-                textField = value;
-                onValueChanged.Invoke(value);
-            }
-        }
-    }
+    /// <summary>The same text box as UnityEngine.UI.InputField.</summary>
+    public class TMP_InputField : InputField { }
 
     public class TMP_Dropdown : Selectable
     {

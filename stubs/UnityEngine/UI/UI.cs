@@ -66,25 +66,8 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
-
         private string textField = "";
         public bool readOnly { get; set; }
-        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-
-        /// <summary>Setting a different text fires onValueChanged.</summary>
-        public string text
-        {
-            get => textField;
-            set
-            {
-                value ??= "";
-                if (textField == value) return;
-                textField = value;
-                onValueChanged.Invoke(value);
-            }
-        }
+        public string text { get => textField; set => textField = value ?? ""; }
     }
 }
