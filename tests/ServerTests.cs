@@ -110,6 +110,11 @@ namespace OpenCoop.Tests
             printed = run.Run($"click TestInteractionObject.ManageInteractRespondAnotherPlayers {interaction.netId}");
             Assert.DoesNotContain("OnAnimation", printed);
             Assert.Contains($"No room player with netId {interaction.netId}", printed);
+
+            var pings = new List<PlayerPingSignal>();
+            Signals().SubscribeSignal<PlayerPingSignal>(pings.Add);
+            Object.FindObjectOfType<EvlemexNetworkRoomManager>().LocalPlayer.SendActualRtt(player, 0.05);
+            Assert.Equal((player, 0.05), (Assert.Single(pings).PlayerId, pings[0].Rtt));
         }
 
         [Fact]
