@@ -52,11 +52,9 @@ namespace OpenCoop.Example
             string path = space < 0 ? rest : rest.Substring(0, space);
             string text = space < 0 ? "" : rest.Substring(space + 1);
             (Component target, string member) = Target(path);
-            switch (FieldValue(target, member))
-            {
-                case InputField input: Invoke(() => input.text = text); break;
-                default: throw new CommandError($"{target.GetType().Name}.{member} is not an input field");
-            }
+            if (!(FieldValue(target, member) is InputField input))
+                throw new CommandError($"{target.GetType().Name}.{member} is not an input field");
+            Invoke(() => input.text = text);
         }
 
         private void Toggle(string rest)

@@ -19,11 +19,6 @@ namespace Evlemex.OpenCoop.PlayFab
 
         private readonly IPlayFabLoginSystemSettings playFabLoginSystemSettings;
 
-        /// <summary>
-        /// The ticket this player last created or joined.
-        /// </summary>
-        public string TicketId { get; private set; }
-
         public PlayFabMatchmakingSystem(IPlayFabLoginSystemSettings playFabLoginSystemSettings)
         {
             this.playFabLoginSystemSettings = playFabLoginSystemSettings;
@@ -49,11 +44,7 @@ namespace Evlemex.OpenCoop.PlayFab
                 QueueName = QueueName
             };
             PlayFabMultiplayerAPI.CreateMatchmakingTicket(request,
-                result =>
-                {
-                    TicketId = result.TicketId;
-                    Debug.Log($"[PlayFabMatchmakingSystem] Ticket created: {TicketId}");
-                }, OnError);
+                result => Debug.Log($"[PlayFabMatchmakingSystem] Ticket created: {result.TicketId}"), OnError);
         }
 
         public void JointToTicket(string ticketID)
@@ -66,11 +57,7 @@ namespace Evlemex.OpenCoop.PlayFab
                 TicketId = ticketID
             };
             PlayFabMultiplayerAPI.JoinMatchmakingTicket(request,
-                result =>
-                {
-                    TicketId = ticketID;
-                    Debug.Log($"[PlayFabMatchmakingSystem] Joined ticket: {ticketID}");
-                }, OnError);
+                result => Debug.Log($"[PlayFabMatchmakingSystem] Joined ticket: {ticketID}"), OnError);
         }
 
         public void GetTicket(string ticketID, Action<GetMatchmakingTicketResult> resultCallback)

@@ -208,13 +208,6 @@ public static class NetworkServer
         else if (obj != null) UnityEngine.Object.Destroy(obj);
     }
 
-    /// <summary>Stops the object on the server and its clients; the GameObject stays.</summary>
-    public static void UnSpawn(GameObject obj)
-    {
-        NetworkIdentity identity = obj == null ? null : obj.GetComponent<NetworkIdentity>();
-        if (identity != null && IsSpawned(identity)) DestroyObject(identity, false);
-    }
-
     internal static void DestroyObject(NetworkIdentity identity, bool destroyGameObject)
     {
         spawned.Remove(identity.netId);

@@ -73,9 +73,6 @@ namespace Steamworks
 
         public static void Shutdown() => Initialized = false;
 
-        /// <summary>The stand-in has no queued Steam callbacks, so there is nothing to dispatch.</summary>
-        public static void RunCallbacks() { }
-
         internal static void Require(string call)
         {
             if (!Initialized) throw new InvalidOperationException($"Steamworks {call}: SteamAPI.Init has not succeeded");

@@ -47,8 +47,5 @@ namespace TMPro
                 onValueChanged.Invoke(v);
             }
         }
-
-        public void AddOptions(List<string> texts) { foreach (string t in texts) options.Add(new OptionData(t)); }
-        public void ClearOptions() { options.Clear(); valueField = 0; }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine.Events
 
         protected void Add(Delegate call) { if (call != null) calls.Add(call); }
         protected void Remove(Delegate call) { int i = calls.LastIndexOf(call); if (i >= 0) calls.RemoveAt(i); }
-        public void RemoveAllListeners() => calls.Clear();
         protected Delegate[] Snapshot() => calls.ToArray();
     }
 

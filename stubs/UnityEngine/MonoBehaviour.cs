@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour, Coroutine and the yield instructions (WaitForSeconds,
-// WaitForSecondsRealtime, CustomYieldInstruction). Coroutines and Invoke timers are stepped by
+// WaitForSecondsRealtime). Coroutines and Invoke timers are stepped by
 // EngineLoop.Frame() after Update.
 using System;
 using System.Collections;
@@ -56,11 +56,6 @@ namespace UnityEngine
                 owner = this, method = methodName, due = EngineLoop.time + Math.Max(0, time), frame = EngineLoop.FrameCount
             });
         }
-
-        public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking() => EngineLoop.invokes.Exists(i => i.owner == this);
-        public bool IsInvoking(string methodName) => EngineLoop.invokes.Exists(i => i.owner == this && i.method == methodName);
     }
 
     public class YieldInstruction { }
@@ -75,15 +70,6 @@ namespace UnityEngine
     {
         public float waitTime { get; set; }
         public WaitForSecondsRealtime(float time) { waitTime = time; }
-    }
-
-    /// <summary>A nested enumerator: the coroutine waits a frame at a time while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
     }
 
     public sealed class Coroutine : YieldInstruction

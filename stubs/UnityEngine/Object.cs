@@ -48,7 +48,6 @@ namespace UnityEngine
         // ---- destruction ----
         /// <summary>Destroys at the end of the frame (after t seconds of Time.time when t > 0).</summary>
         public static void Destroy(Object obj, float t = 0) => EngineLoop.QueueDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => EngineLoop.MarkDontDestroyOnLoad(target);
 
         // ---- search over live, active objects ----

@@ -114,7 +114,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static Scene GetActiveScene() => new Scene(active);
-        public static Scene GetSceneByName(string name) => new Scene(loaded.LastOrDefault(s => s.name == name));
 
         private static void Unload(SceneData data)
         {

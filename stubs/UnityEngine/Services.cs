@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         internal static bool inFixedStep;
         public static float time => (float)EngineLoop.time;
-        public static float unscaledTime => (float)EngineLoop.time;
-        public static float realtimeSinceStartup => (float)EngineLoop.time;
         /// <summary>1/60 s, or fixedDeltaTime inside FixedUpdate.</summary>
         public static float deltaTime => inFixedStep ? fixedDeltaTime : EngineLoop.FrameSeconds;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -58,7 +56,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void SetString(string key, string value) { values[key] = value ?? ""; Save(); }
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out string v) ? v : defaultValue;
     }
@@ -93,7 +90,6 @@ namespace UnityEngine
     {
         /// <summary>True for the frame(s) the host holds the key in EngineLoop.KeysDown.</summary>
         public static bool GetKeyDown(KeyCode key) => EngineLoop.KeysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => EngineLoop.KeysDown.Contains(key);
     }
 
     public enum CursorLockMode { None, Locked, Confined }
@@ -128,6 +124,5 @@ namespace UnityEngine
         public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + Text(message));
         public static void LogError(object message) => Console.Out.WriteLine("Error: " + Text(message));
         public static void LogException(Exception exception) => Console.Out.WriteLine("Exception: " + exception);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     }
 }

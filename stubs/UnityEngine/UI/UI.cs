@@ -11,10 +11,7 @@ namespace UnityEngine.UI
         public virtual Color color { get; set; } = Color.white;
     }
 
-    public class Image : Graphic
-    {
-        public Sprite sprite { get; set; }
-    }
+    public class Image : Graphic { }
 
     public class RawImage : Graphic
     {
@@ -32,9 +29,6 @@ namespace UnityEngine.UI
             get => targetGraphic as Image ?? GetComponent<Image>();
             set => targetGraphic = value;
         }
-
-        /// <summary>Interactable, enabled and on an active object: what a user could press.</summary>
-        public bool IsInteractable() => interactable && isActiveAndEnabled;
     }
 
     public class Button : Selectable
