@@ -36,6 +36,7 @@ namespace Evlemex.OpenCoop
 		private readonly Dictionary<string, BaseOnlineServerButton> onlineServersDictionary = new Dictionary<string, BaseOnlineServerButton>();
 
 		private bool searchingActive;
+		private Coroutine repeatSearchCoroutine;
 
 		//  CONSTRUCTORS
 
@@ -85,6 +86,7 @@ namespace Evlemex.OpenCoop
 			this.signalSystemFacade.UnsubscribeSignal<PlayFabLobby_LobbiesFoundSignal>(this.OnOnlineServerFound);
 
 			this.OnCancelOfflineSearchButton();
+			this.OnCancelOnlineSearchButton();
 
 			this.Hide();
         }
@@ -181,8 +183,12 @@ namespace Evlemex.OpenCoop
 
 		private void RepeatSearchCoroutine()
         {
-			this.StopCoroutine(this.RepeatSearch());
-			this.StartCoroutine(this.RepeatSearch());
+			if (this.repeatSearchCoroutine != null)
+			{
+				this.StopCoroutine(this.repeatSearchCoroutine);
+			}
+
+			this.repeatSearchCoroutine = this.StartCoroutine(this.RepeatSearch());
         }
 
 		private IEnumerator RepeatSearch()
@@ -243,8 +249,6 @@ namespace Evlemex.OpenCoop
 		private void OnTimerEnd()
 		{
 			this.createGameSystemFacade.InitializeLobby(this.searchView.GetResponseData(), this.evlemexNetworkRoomManager);
-
-			this.rootFacade.CreateNewState<PreGameStateFactory>();
 		}
 
 		private void OnTimerUpdated(TimerUpdatedSignal timerUpdatedSignal)

@@ -47,8 +47,9 @@ namespace Evlemex.OpenCoop
 
         public void SearchOnlineLobby()
         {
-            // Every call adds the handlers again, so calling it repeatedly makes each result fire
-            // its signal more than once. Use RepeatSearch to query again.
+            // The handlers of an earlier search are removed first, so each result fires its signal
+            // once. Use RepeatSearch to query again.
+            CancelOnlineSearch();
             PlayFabMultiplayer.OnError += OnError;
             PlayFabMultiplayer.OnLobbyFindLobbiesCompleted += OnLobbyFindLobbiesCompleted;
             // An empty search configuration means no filter is applied to the lobbies found.
@@ -77,7 +78,8 @@ namespace Evlemex.OpenCoop
 
         public void CancelOnlineSearch()
         {
-            // Only the flag is reset; the PlayFab handlers stay subscribed.
+            PlayFabMultiplayer.OnError -= OnError;
+            PlayFabMultiplayer.OnLobbyFindLobbiesCompleted -= OnLobbyFindLobbiesCompleted;
             searchStarted = false;
         }
     }

@@ -164,6 +164,29 @@ namespace OpenCoop.Tests
         }
 
         [Fact]
+        public void SearchOnlineAgain_QueriesOnceEveryTenSecondsAndNotAfterCancelOrBack()
+        {
+            using HostRun run = LoggedIn();
+            run.Run("click MainMenuViewInput.OnSearchRoomButton", "click SearchViewInput.OnSearchOnlineButton", "click SearchViewInput.OnCancelOnlineSearchButton");
+            Assert.Equal(3, Count(run.Run("click SearchViewInput.OnSearchOnlineButton", "wait 25"), "Found:"));
+            Assert.Equal(0, Count(run.Run("click SearchViewInput.OnCancelOnlineSearchButton", "wait 20"), "Found:"));
+            Assert.Equal(1, Count(run.Run("click SearchViewInput.OnSearchOnlineButton", "click SearchViewInput.OnBackOnlineButton", "wait 20"), "Found:"));
+        }
+
+        [Fact]
+        public void SearchOnlineTimerEnd_CreatesTheSameLobbyAsTheCreateButton()
+        {
+            using HostRun run = LoggedIn();
+            string screen = run.Run("click MainMenuViewInput.OnSearchRoomButton", "click SearchViewInput.OnSearchOnlineButton", "wait 122", "screen");
+            Assert.Contains("== screen: LobbyScene", screen);
+            Assert.Contains("text LocalPlayerText: \"You\"", screen);
+            Assert.Contains("button StartButton (not interactable)", screen);
+            Assert.Contains($"input NetworkIdTextBox: \"{PlayFabMultiplayerManager.Get().NetworkId}\" (read-only)", screen);
+            Assert.DoesNotContain("Already connected", run.Output);
+            Assert.Equal(0, Count(run.Run("wait 15"), "Found:"));
+        }
+
+        [Fact]
         public void Invitation_DeclineHidesThePanelAndAcceptJoinsTheLobby()
         {
             using HostRun run = LoggedIn();
@@ -185,6 +208,9 @@ namespace OpenCoop.Tests
             Assert.Contains($"text IpAddress: \"{lobby.Id}\"", screen);
             Assert.Contains("text LocalPlayerText: \"You\"", screen);
             Assert.Contains(lobby.GetMembers(), m => m.Id == me.Id);
+
+            lobby.PostUpdate(other, new LobbyDataUpdate { LobbyProperties = new Dictionary<string, string> { ["Address"] = "localhost", ["Port"] = "7002" } });
+            Assert.Equal(1, Count(run.Run("wait 0.5"), "Connecting directly to server..."));
         }
 
         [Fact]
@@ -243,13 +269,17 @@ namespace OpenCoop.Tests
         }
 
         [Fact]
-        public void JoinedLobby_StartsOnAddressAndPortInOneUpdateAndNeverPostsTheCount()
+        public void JoinedLobby_AfterACreate_StartsOnceOnAddressAndPortInOneUpdateAndNeverPostsTheCount()
         {
             using HostRun run = LoggedIn();
+            CreateLobby(run);
+            run.Run("click PreGameViewInput.OnBackButton", "wait 1");
             PlayFabAuthenticationContext other = SecondPlayer(run);
             Lobby lobby = SecondPlayerLobby(run, other, "");
             Search(run);
-            Assert.Contains("== screen: LobbyScene", run.Run("click BaseOnlineServerButton.OnJoinButton", "wait 1", "screen"));
+            string joined = run.Run("click BaseOnlineServerButton.OnJoinButton", "wait 1", "screen");
+            Assert.Contains("== screen: LobbyScene", joined);
+            Assert.Equal(1, Count(joined, "[Lobby] OnLobbyJoinCompleted"));
             Assert.Equal("1", lobby.GetSearchProperties()["number_key1"]);
 
             lobby.PostUpdate(other, new LobbyDataUpdate { LobbyProperties = new Dictionary<string, string> { ["Address"] = "127.0.0.1" } });
@@ -261,7 +291,7 @@ namespace OpenCoop.Tests
 
             lobby.PostUpdate(other, new LobbyDataUpdate { LobbyProperties = new Dictionary<string, string> { ["Address"] = "localhost", ["Port"] = "7002" } });
             screen = run.Run("wait 0.5", "screen");
-            Assert.Contains("Connecting directly to server...", screen);
+            Assert.Equal(1, Count(screen, "Connecting directly to server..."));
             Assert.Contains("== screen: GameScene", screen);
             Assert.Contains("[KcpTransport] connecting to localhost:7002", run.Run("wait 2"));
             Assert.DoesNotContain("NotLobbyOwner", run.Output);

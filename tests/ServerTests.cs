@@ -129,6 +129,18 @@ namespace OpenCoop.Tests
             string local = lobby.Resolve<IPlayFabLoginSystemSettings>().PlayFabAuthenticationContext.EntityId;
             matchmaking.Initialize();
 
+            // Two other players match a ticket of their own: the service tells them, not this player.
+            PlayFabAuthenticationContext third = Login(run, "third-player"), fourth = Login(run, "fourth-player");
+            string theirs = null;
+            PlayFabMultiplayerAPI.CreateMatchmakingTicket(new CreateMatchmakingTicketRequest
+                {
+                    AuthenticationContext = third, QueueName = "OpenCoopQueue", GiveUpAfterSeconds = 120, Creator = Player(third)
+                }, r => theirs = r.TicketId, e => Assert.Fail(e.GenerateErrorReport()));
+            run.Run("wait 0.2");
+            JoinTicket(fourth, "OpenCoopQueue", theirs);
+            Assert.DoesNotContain("TicketStatusChanged", run.Run("wait 1"));
+            Assert.Contains("== screen: LobbyScene", run.Screen());
+
             matchmaking.StartGame();
             string ticketId = Regex.Match(run.Run("wait 0.2"), @"Ticket created: (\S+)").Groups[1].Value;
             GetMatchmakingTicketResult ticket = GetTicket(run, matchmaking, ticketId);
@@ -136,19 +148,8 @@ namespace OpenCoop.Tests
             Assert.Equal(new[] { local }, ticket.Members.Select(m => m.Entity.Id));
 
             // A second player, with its own login, joins the ticket through the service's API.
-            LoginResult second = null;
-            PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest
-                {
-                    TitleId = PlayFabSettings.TitleId, CustomId = "second-player", CreateAccount = true,
-                    AuthenticationContext = new PlayFabAuthenticationContext()
-                }, r => second = r, e => Assert.Fail(e.GenerateErrorReport()));
-            run.Run("wait 0.2");
-            PlayFabAuthenticationContext other = second.AuthenticationContext;
-            PlayFabMultiplayerAPI.JoinMatchmakingTicket(new JoinMatchmakingTicketRequest
-                {
-                    AuthenticationContext = other, QueueName = ticket.QueueName, TicketId = ticketId,
-                    Member = new MatchmakingPlayer { Entity = new EntityKey { Id = other.EntityId, Type = other.EntityType } }
-                }, r => { }, e => Assert.Fail(e.GenerateErrorReport()));
+            PlayFabAuthenticationContext other = Login(run, "second-player");
+            JoinTicket(other, ticket.QueueName, ticketId);
 
             string printed = run.Run("wait 2");
             Assert.Contains("[PreGameController] TicketStatusChanged Matched", printed);
@@ -221,6 +222,27 @@ namespace OpenCoop.Tests
 
         private static ISignalSystemFacade Signals() =>
             Object.FindObjectOfType<SceneContext>().Container.Resolve<ISignalSystemFacade>();
+
+        private static PlayFabAuthenticationContext Login(HostRun run, string customId)
+        {
+            LoginResult login = null;
+            PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest
+                {
+                    TitleId = PlayFabSettings.TitleId, CustomId = customId, CreateAccount = true,
+                    AuthenticationContext = new PlayFabAuthenticationContext()
+                }, r => login = r, e => Assert.Fail(e.GenerateErrorReport()));
+            run.Run("wait 0.2");
+            return login.AuthenticationContext;
+        }
+
+        private static MatchmakingPlayer Player(PlayFabAuthenticationContext player) =>
+            new MatchmakingPlayer { Entity = new EntityKey { Id = player.EntityId, Type = player.EntityType } };
+
+        private static void JoinTicket(PlayFabAuthenticationContext player, string queue, string ticketId) =>
+            PlayFabMultiplayerAPI.JoinMatchmakingTicket(new JoinMatchmakingTicketRequest
+                {
+                    AuthenticationContext = player, QueueName = queue, TicketId = ticketId, Member = Player(player)
+                }, r => { }, e => Assert.Fail(e.GenerateErrorReport()));
 
         private static GetMatchmakingTicketResult GetTicket(HostRun run, IPlayFabMatchmakingSystemFacade matchmaking, string ticketId)
         {

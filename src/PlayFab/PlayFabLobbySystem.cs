@@ -48,8 +48,8 @@ namespace Evlemex.OpenCoop.PlayFab
         #region Lobby creation and update
         public void CreateLobby()
         {
-            // This is added on every CreateLobby call and never removed here, so repeated calls
-            // log each error more than once.
+            // Removed before it is added, so a second CreateLobby does not log each error twice.
+            PlayFabMultiplayer.OnError -= ErrorCallback;
             PlayFabMultiplayer.OnError += ErrorCallback;
             CreateAndJoinLobby();
         }
@@ -66,7 +66,6 @@ namespace Evlemex.OpenCoop.PlayFab
             };
             PlayFabMultiplayer.OnLobbyCreateAndJoinCompleted += OnLobbyCreateAndJoinCompleted;
             PlayFabMultiplayer.OnLobbySendInviteCompleted += OnLobbySendInviteCompleted;
-            PlayFabMultiplayer.OnLobbyJoinCompleted += OnLobbyJoinCompleted;
             // Only the creator gets the owner handler. Joiners get OnLobbyUpdatedClient instead,
             // in OnLobbyJoinCompleted.
             PlayFabMultiplayer.OnLobbyUpdated += OnLobbyUpdatedOwner;
@@ -254,9 +253,7 @@ namespace Evlemex.OpenCoop.PlayFab
 
         public void OnInvitationAccept(global::PlayFab.PlayFabAuthenticationContext newMember, string connectionString, IDictionary<string, string> memberKeyValuePairs)
         {
-            PlayFabMultiplayer.OnLobbyJoinCompleted += OnLobbyJoinCompletedFromInvitation;
-            // Both handlers are added. The invitation one only adds client updates, while
-            // OnLobbyJoinCompleted stores the lobby and signals the connection.
+            // OnLobbyJoinCompleted stores the lobby, adds client updates and signals the connection.
             PlayFabMultiplayer.OnLobbyJoinCompleted += OnLobbyJoinCompleted;
             PlayFabMultiplayer.JoinLobby(newMember, connectionString, memberKeyValuePairs);
         }
@@ -281,19 +278,11 @@ namespace Evlemex.OpenCoop.PlayFab
             playFabLobbySystemSettings.CurrentLobby = lobby;
             PlayFabMultiplayer.OnLobbyJoinCompleted -= OnLobbyJoinCompleted;
 
-            // Every successful join adds this handler. A join from an invitation adds it twice, so
-            // client updates then run twice until leave removes one copy per unsubscribe.
+            // Every successful join adds this handler; leave removes it.
             PlayFabMultiplayer.OnLobbyUpdated += OnLobbyUpdatedClient;
             UpdatePlayersCount();
 
             signalSystemFacade.FireSignal(new PlayFabLobby_LobbyConnectedSignal(lobby.Id));
-        }
-
-        private void OnLobbyJoinCompletedFromInvitation(Lobby lobby, global::PlayFab.Multiplayer.PFEntityKey newMember, int result)
-        {
-            PlayFabMultiplayer.OnLobbyJoinCompleted -= OnLobbyJoinCompletedFromInvitation;
-
-            PlayFabMultiplayer.OnLobbyUpdated += OnLobbyUpdatedClient;
         }
         #endregion
 

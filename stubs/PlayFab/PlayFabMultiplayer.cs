@@ -343,7 +343,11 @@ namespace PlayFab.Multiplayer
                 OnLobbyInviteReceived?.Invoke(invitee, sender, lobby.ConnectionString);
         });
 
-        internal static void RaiseMatchmakingTicketStatusChanged(MatchmakingTicket ticket) => OnMatchmakingTicketStatusChanged?.Invoke(ticket);
+        /// <summary>Told only where one of the ticket's members is a user of this process (its entity token set here).</summary>
+        internal static void RaiseMatchmakingTicketStatusChanged(MatchmakingTicket ticket, IEnumerable<string> memberIds)
+        {
+            if (memberIds.Any(entitiesWithToken.Contains)) OnMatchmakingTicketStatusChanged?.Invoke(ticket);
+        }
 
         private static bool Check(string call, PFEntityKey entity)
         {

@@ -135,7 +135,7 @@ namespace PlayFab
 
         /// <summary>
         /// Matched once every MembersToMatchWith entity joined, or at two members when none are listed;
-        /// PlayFabMultiplayer.OnMatchmakingTicketStatusChanged follows on the next frame.
+        /// PlayFabMultiplayer.OnMatchmakingTicketStatusChanged follows on the next frame for the members.
         /// </summary>
         private static void TryMatch(Ticket ticket)
         {
@@ -146,7 +146,8 @@ namespace PlayFab
             ticket.Status = "Matched";
             ticket.MatchId = Guid.NewGuid().ToString();
             var notice = new MatchmakingTicket { TicketId = ticket.Id, QueueName = ticket.Queue, Status = MatchmakingTicketStatus.Matched, MatchId = ticket.MatchId };
-            EngineLoop.Post(() => PlayFabMultiplayer.RaiseMatchmakingTicketStatusChanged(notice));
+            List<string> memberIds = ticket.Members.Select(m => m.Entity.Id).ToList();
+            EngineLoop.Post(() => PlayFabMultiplayer.RaiseMatchmakingTicketStatusChanged(notice, memberIds));
         }
     }
 }
