@@ -44,33 +44,20 @@ namespace PlayFab
     {
         public static Action OnServerActiveCallback;
         public static Action OnShutDownCallback;
-        /// <summary>(scheduled maintenance time)</summary>
-        public static Action<DateTime?> OnMaintenanceCallback;
-        public static Action<string> OnAgentErrorCallback;
-
-        /// <summary>A flag the host may set for its own logging; the stand-in behaves the same either way.</summary>
-        public static bool IsDebugging;
 
         /// <summary>Null until Start(); CurrentPlayers is the list last given to UpdateConnectedPlayers.</summary>
         public static GameServerHeartbeatRequest CurrentState { get; private set; }
-
-        private static string serverId;
 
         internal static void Reset()
         {
             OnServerActiveCallback = null;
             OnShutDownCallback = null;
-            OnMaintenanceCallback = null;
-            OnAgentErrorCallback = null;
-            IsDebugging = false;
             CurrentState = null;
-            serverId = null;
         }
 
         public static void Start()
         {
             if (CurrentState != null) return;
-            serverId = StandInService.NewId();
             CurrentState = new GameServerHeartbeatRequest { CurrentGameState = GameState.Initializing };
         }
 
@@ -106,19 +93,6 @@ namespace PlayFab
             };
         }
 
-        /// <summary>Keys: titleId, serverId, publicIpV4Address and the game port's name (its number).</summary>
-        public static IDictionary<string, string> GetConfigSettings()
-        {
-            if (!Started("GetConfigSettings")) return new Dictionary<string, string>();
-            return new Dictionary<string, string>
-            {
-                { "titleId", PlayFabSettings.TitleId },
-                { "serverId", serverId },
-                { "publicIpV4Address", PlayFabSettings.StandInServerAddress },
-                { PlayFabSettings.StandInServerPortName, PlayFabSettings.StandInServerPort.ToString() }
-            };
-        }
-
         /// <summary>Replaces the agent's list with a copy of the given one.</summary>
         public static void UpdateConnectedPlayers(IList<ConnectedPlayer> currentlyConnectedPlayers)
         {
@@ -137,9 +111,7 @@ namespace PlayFab
         private static bool Started(string call)
         {
             if (CurrentState != null) return true;
-            string message = $"{call}: the agent was not started (call Start first)";
-            if (OnAgentErrorCallback != null) OnAgentErrorCallback(message);
-            else Debug.LogError("[PlayFabMultiplayerAgentAPI] " + message);
+            Debug.LogError($"[PlayFabMultiplayerAgentAPI] {call}: the agent was not started (call Start first)");
             return false;
         }
     }

@@ -33,7 +33,6 @@ namespace PlayFab.Party
         public event Action<object, string> OnNetworkJoined;
         /// <summary>(sender, networkId)</summary>
         public event Action<object, string> OnNetworkLeft;
-        public event Action<object, PlayFabPlayer> OnRemotePlayerJoined;
         public event Action<object, PlayFabPlayer> OnRemotePlayerLeft;
         /// <summary>(sender, from, message, type)</summary>
         public event Action<object, PlayFabPlayer, string, ChatMessageType> OnChatMessageReceived;
@@ -126,10 +125,7 @@ namespace PlayFab.Party
             if (NetworkId != null) Exit();
             joinedAs = Entity;
             NetworkId = networkId;
-            List<PlayFabMultiplayerManager> members = networks[networkId];
-            foreach (PlayFabMultiplayerManager member in members.ToList())
-                member.OnRemotePlayerJoined?.Invoke(member, new PlayFabPlayer(joinedAs, false));
-            members.Add(this);
+            networks[networkId].Add(this);
             OnNetworkJoined?.Invoke(this, networkId);
         }
 

@@ -71,8 +71,6 @@ namespace Steamworks
 
         public static bool Init() => Initialized = IsSteamRunning();
 
-        public static void Shutdown() => Initialized = false;
-
         internal static void Require(string call)
         {
             if (!Initialized) throw new InvalidOperationException($"Steamworks {call}: SteamAPI.Init has not succeeded");
@@ -89,12 +87,6 @@ namespace Steamworks
         {
             tickets.Clear();
             lastTicket = 0;
-        }
-
-        public static CSteamID GetSteamID()
-        {
-            SteamAPI.Require("GetSteamID");
-            return CSteamID.FromName(SteamAPI.StandInUser);
         }
 
         /// <summary>Writes a ticket naming the user into pTicket; Invalid with pcbTicket 0 when it does not fit.</summary>

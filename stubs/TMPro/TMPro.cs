@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace TMPro
@@ -29,22 +28,16 @@ namespace TMPro
             public OptionData(string text) { this.text = text; }
         }
 
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-
         private int valueField;
         public List<OptionData> options { get; set; } = new List<OptionData>();
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 
-        /// <summary>Kept within the options; a different value fires onValueChanged.</summary>
+        /// <summary>Kept within the options.</summary>
         public int value
         {
             get => valueField;
             set
             {
-                int v = options.Count == 0 ? value : Math.Clamp(value, 0, options.Count - 1);
-                if (v == valueField) return;
-                valueField = v;
-                onValueChanged.Invoke(v);
+                valueField = options.Count == 0 ? value : Math.Clamp(value, 0, options.Count - 1);
             }
         }
     }

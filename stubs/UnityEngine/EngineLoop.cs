@@ -52,7 +52,7 @@ namespace UnityEngine
             DataFolder = dataFolder;
             Application.Reset(batchMode);
             Time.fixedDeltaTime = 0.02f;
-            Cursor.lockState = CursorLockMode.None; Cursor.visible = true;
+            Cursor.lockState = CursorLockMode.None;
             Random.InitState(Environment.TickCount);
             Resources.Reset();
             PlayerPrefs.Load();

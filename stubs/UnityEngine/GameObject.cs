@@ -18,7 +18,6 @@ namespace UnityEngine
         internal SceneData sceneData;
 
         public Transform transform { get; }
-        public string tag { get; set; } = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
@@ -37,7 +36,6 @@ namespace UnityEngine
         public bool activeInHierarchy => !destroyed && !dying && activeSelfField &&
             (transform.parentField == null || transform.parentField.go.activeInHierarchy);
         public Scene scene => new Scene(sceneData);
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public void SetActive(bool value)
         {
@@ -78,7 +76,6 @@ namespace UnityEngine
             return component != null;
         }
         public T[] GetComponents<T>() => Live().OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => Live().Where(type.IsInstanceOfType).ToArray();
 
         internal IEnumerable<GameObject> Tree(bool includeInactive)
         {
@@ -88,7 +85,6 @@ namespace UnityEngine
                 foreach (GameObject g in child.go.Tree(includeInactive)) yield return g;
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
             => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
     }

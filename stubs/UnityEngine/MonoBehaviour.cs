@@ -30,13 +30,6 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
 
-        /// <summary>Stops the coroutine started with this very enumerator instance, if any.</summary>
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in EngineLoop.coroutines.ToArray())
-                if (c.owner == this && c.root == routine) c.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in EngineLoop.coroutines.ToArray())
@@ -75,7 +68,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         private object waitFor;
         private int waitFrame;
@@ -85,7 +77,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
             stack.Push(routine);
         }
 

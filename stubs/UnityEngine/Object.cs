@@ -72,8 +72,6 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string tag) => go.CompareTag(tag);
         internal override string GetName() => go != null ? go.name : base.GetName();
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
 
@@ -81,8 +79,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => go.GetComponent(type);
         public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     }
 
@@ -101,8 +97,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) EngineLoop.RefreshBehaviour(mb);
             }
         }
-
-        public bool isActiveAndEnabled => enabledField && go != null && go.activeInHierarchy && !destroyed;
     }
 
     public class ScriptableObject : Object

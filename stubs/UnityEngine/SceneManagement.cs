@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -78,15 +77,11 @@ namespace UnityEngine.SceneManagement
         /// <summary>Where `new GameObject` goes: the scene being built, else the active scene.</summary>
         internal static SceneData TargetScene => building ?? active;
 
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-
         internal static void Reset()
         {
             registry.Clear();
             loaded.Clear();
             pending = new List<PendingLoad>();
-            sceneLoaded = null; sceneUnloaded = null;
             nextHandle = 0;
             building = null;
             DontDestroyOnLoadScene = new SceneData { name = "DontDestroyOnLoad", handle = ++nextHandle, isLoaded = true };
@@ -121,8 +116,6 @@ namespace UnityEngine.SceneManagement
             data.isLoaded = false;
             loaded.Remove(data);
             if (active == data) active = loaded.FirstOrDefault();
-            UnityAction<Scene> handler = sceneUnloaded;
-            if (handler != null) EngineLoop.Call(() => handler(new Scene(data)));
         }
 
         /// <summary>Called by EngineLoop.Frame(): completes the loads requested before this frame.</summary>
@@ -140,8 +133,6 @@ namespace UnityEngine.SceneManagement
                 building = scene;
                 try { EngineLoop.BuildDeferred(() => { registry[p.name](); building = null; scene.isLoaded = true; }); }
                 finally { building = null; scene.isLoaded = true; }
-                UnityAction<Scene, LoadSceneMode> handler = sceneLoaded;
-                if (handler != null) EngineLoop.Call(() => handler(new Scene(scene), p.mode));
                 p.op.Complete();
             }
         }

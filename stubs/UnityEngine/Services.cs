@@ -67,9 +67,6 @@ namespace UnityEngine
 
         internal static void Reset() => cache.Clear();
 
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         /// <summary>Null when no file matches or the asked type cannot hold a TextAsset.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -97,7 +94,6 @@ namespace UnityEngine
     public static class Cursor
     {
         public static CursorLockMode lockState { get; set; }
-        public static bool visible { get; set; } = true;
     }
 
     public static class Random
