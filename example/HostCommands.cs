@@ -1,7 +1,9 @@
 // The host's input commands, what a player does with the mouse and keyboard: click a button
-// (a public or context-menu method, or a Button field's onClick), type into an input field, flip a
-// toggle, pick a dropdown option. Targets are "Type[#n].member": the n-th live active object of a
-// component type (0-based, in creation order).
+// (the scene's Button whose onClick calls a method, or a Button field; a public or context-menu
+// method no button calls is called), type into an input field, flip a toggle, pick a dropdown
+// option. Buttons and fields a player could not use (hidden, not interactable, read-only) are
+// refused. Targets are "Type[#n].member": the n-th live active object of a component type
+// (0-based, in creation order).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,6 +11,7 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -17,6 +20,9 @@ namespace OpenCoop.Example
     public sealed partial class Host
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>The listeners an event calls, as the stand-in keeps them.</summary>
+        private static readonly FieldInfo Listeners = typeof(UnityEventBase).GetField("calls", Members);
 
         private static Dictionary<string, Type> componentTypes;
 
@@ -27,6 +33,13 @@ namespace OpenCoop.Example
             (Component target, string member) = Target(parts[0]);
             string[] args = parts.Skip(1).ToArray();
 
+            Button button = FieldValue(target, member) as Button ?? (args.Length == 0 ? ButtonCalling(target, member) : null);
+            if (button != null)
+            {
+                Usable(button, button.interactable ? null : "not interactable");
+                Invoke(() => button.onClick.Invoke());
+                return;
+            }
             MethodInfo method = target.GetType().GetMethods(Members)
                 .Where(m => m.Name == member && m.GetParameters().Length == args.Length)
                 .FirstOrDefault(m => m.IsPublic || m.IsDefined(typeof(ContextMenu)));
@@ -36,11 +49,6 @@ namespace OpenCoop.Example
                 object[] values = new object[args.Length];
                 for (int i = 0; i < args.Length; i++) values[i] = Convert(args[i], ps[i].ParameterType);
                 Invoke(() => method.Invoke(target, values));
-                return;
-            }
-            if (FieldValue(target, member) is Button button)
-            {
-                Invoke(() => button.onClick.Invoke());
                 return;
             }
             throw new CommandError($"{target.GetType().Name} has no public method {member} taking {args.Length} argument(s) and no Button field {member}");
@@ -54,6 +62,7 @@ namespace OpenCoop.Example
             (Component target, string member) = Target(path);
             if (!(FieldValue(target, member) is InputField input))
                 throw new CommandError($"{target.GetType().Name}.{member} is not an input field");
+            Usable(input, input.readOnly ? "read-only" : null);
             Invoke(() => input.text = text);
         }
 
@@ -76,6 +85,24 @@ namespace OpenCoop.Example
             if (dropdown.options.Count > 0 && (index < 0 || index >= dropdown.options.Count))
                 throw new CommandError($"{target.GetType().Name}.{member} has {dropdown.options.Count} options, no option {index}");
             Invoke(() => dropdown.value = index);
+        }
+
+        /// <summary>The button of target's scene whose onClick calls target's method of that name, one a
+        /// player can press first; null when no button calls it.</summary>
+        private static Button ButtonCalling(Component target, string method)
+        {
+            Button[] buttons = target.gameObject.scene.GetRootGameObjects()
+                .SelectMany(root => root.GetComponentsInChildren<Button>(true))
+                .Where(b => ((List<Delegate>)Listeners.GetValue(b.onClick)).Any(d => d.Target == (object)target && d.Method.Name == method))
+                .ToArray();
+            return buttons.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.interactable) ?? buttons.FirstOrDefault();
+        }
+
+        /// <summary>Refuses, as a player's mouse would, a widget that is hidden or not usable (why).</summary>
+        private static void Usable(Selectable widget, string whyNot)
+        {
+            if (!widget.gameObject.activeInHierarchy) throw new CommandError($"{widget.name} is not active");
+            if (whyNot != null) throw new CommandError($"{widget.name} is {whyNot}");
         }
 
         /// <summary>"Type[#n].member": the n-th live active component of that type and the member name.</summary>
