@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using OpenCoop.Example;
 using PlayFab;
+using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
 
@@ -66,6 +67,13 @@ namespace OpenCoop.Tests
             Assert.True(error == null, error?.GenerateErrorReport());
             return result;
         }
+
+        /// <summary>Another player: the account with this custom ID (made if new), logged in with its own context.</summary>
+        public PlayFabAuthenticationContext Login(string customId) =>
+            Ask<LoginResult>((ok, fail) => PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest
+                {
+                    CustomId = customId, CreateAccount = true, AuthenticationContext = new PlayFabAuthenticationContext()
+                }, ok, fail)).AuthenticationContext;
 
         public void Dispose()
         {

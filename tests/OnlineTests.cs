@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using Evlemex.OpenCoop;
 using Evlemex.OpenCoop.PlayFab;
 using PlayFab;
-using PlayFab.ClientModels;
 using PlayFab.Multiplayer;
 using PlayFab.Party;
 using Xunit;
@@ -32,12 +31,7 @@ namespace OpenCoop.Tests
         /// <summary>A second player: another account logged in with its own context, allowed to act in lobbies.</summary>
         private static PlayFabAuthenticationContext SecondPlayer(HostRun run)
         {
-            var context = new PlayFabAuthenticationContext();
-            PlayFabError error = null;
-            PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = Guid.NewGuid().ToString(), CreateAccount = true, AuthenticationContext = context },
-                r => { }, e => error = e);
-            run.Run("wait 0.1");
-            Assert.Null(error);
+            PlayFabAuthenticationContext context = run.Login(Guid.NewGuid().ToString());
             PlayFabMultiplayer.SetEntityToken(context);
             return context;
         }

@@ -17,8 +17,6 @@ using PlayFab.MultiplayerModels;
 using UnityEngine;
 using Xunit;
 using Zenject;
-using LoginResult = PlayFab.ClientModels.LoginResult;
-using LoginWithCustomIDRequest = PlayFab.ClientModels.LoginWithCustomIDRequest;
 using Object = UnityEngine.Object;
 
 namespace OpenCoop.Tests
@@ -130,13 +128,11 @@ namespace OpenCoop.Tests
             matchmaking.Initialize();
 
             // Two other players match a ticket of their own: the service tells them, not this player.
-            PlayFabAuthenticationContext third = Login(run, "third-player"), fourth = Login(run, "fourth-player");
-            string theirs = null;
-            PlayFabMultiplayerAPI.CreateMatchmakingTicket(new CreateMatchmakingTicketRequest
+            PlayFabAuthenticationContext third = run.Login("third-player"), fourth = run.Login("fourth-player");
+            string theirs = run.Ask<CreateMatchmakingTicketResult>((ok, fail) => PlayFabMultiplayerAPI.CreateMatchmakingTicket(new CreateMatchmakingTicketRequest
                 {
                     AuthenticationContext = third, QueueName = "OpenCoopQueue", GiveUpAfterSeconds = 120, Creator = Player(third)
-                }, r => theirs = r.TicketId, e => Assert.Fail(e.GenerateErrorReport()));
-            run.Run("wait 0.2");
+                }, ok, fail)).TicketId;
             JoinTicket(fourth, "OpenCoopQueue", theirs);
             Assert.DoesNotContain("TicketStatusChanged", run.Run("wait 1"));
             Assert.Contains("== screen: LobbyScene", run.Screen());
@@ -148,7 +144,7 @@ namespace OpenCoop.Tests
             Assert.Equal(new[] { local }, ticket.Members.Select(m => m.Entity.Id));
 
             // A second player, with its own login, joins the ticket through the service's API.
-            PlayFabAuthenticationContext other = Login(run, "second-player");
+            PlayFabAuthenticationContext other = run.Login("second-player");
             JoinTicket(other, ticket.QueueName, ticketId);
 
             string printed = run.Run("wait 2");
@@ -222,18 +218,6 @@ namespace OpenCoop.Tests
 
         private static ISignalSystemFacade Signals() =>
             Object.FindObjectOfType<SceneContext>().Container.Resolve<ISignalSystemFacade>();
-
-        private static PlayFabAuthenticationContext Login(HostRun run, string customId)
-        {
-            LoginResult login = null;
-            PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest
-                {
-                    TitleId = PlayFabSettings.TitleId, CustomId = customId, CreateAccount = true,
-                    AuthenticationContext = new PlayFabAuthenticationContext()
-                }, r => login = r, e => Assert.Fail(e.GenerateErrorReport()));
-            run.Run("wait 0.2");
-            return login.AuthenticationContext;
-        }
 
         private static MatchmakingPlayer Player(PlayFabAuthenticationContext player) =>
             new MatchmakingPlayer { Entity = new EntityKey { Id = player.EntityId, Type = player.EntityType } };
