@@ -33,9 +33,10 @@ namespace Evlemex.OpenCoop
 
         public void InitializeLobby(BaseEvlemexDiscoveryResponse baseEvlemexDiscoveryResponse, EvlemexNetworkRoomManager evlemexNetworkRoomManager)
         {
-            // The auth message is set before the discovery response, which carries it, is
-            // initialized.
+            // The authenticator keeps the auth message with the lobby's key and encrypted password;
+            // the discovery response sent to searching clients carries only whether one is asked.
             networkAuthenticator.SetAuthRequestMessage(baseEvlemexDiscoveryResponse.authRequestMessage);
+            baseEvlemexDiscoveryResponse.authRequestMessage = new EvlemexNetworkAuthenticator.AuthRequestMessage { usePassword = baseEvlemexDiscoveryResponse.authRequestMessage.usePassword };
             networkDiscovery.InitializeResponse(baseEvlemexDiscoveryResponse);
 
             CheckNetworkSettings(evlemexNetworkRoomManager);

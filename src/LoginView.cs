@@ -21,7 +21,7 @@ namespace Evlemex.OpenCoop
 
             // Show always starts from the button row, so a panel left open earlier is not restored
             // in its place.
-            ShowButtonsVisible(true);
+            ShowSpecificLoginPanel(false);
         }
 
         private void ShowButtonsVisible(bool visible)

@@ -241,6 +241,8 @@ namespace Evlemex.OpenCoop
             // Ids without an entry are ignored.
             if (playFabPlayersDictionary.TryGetValue(member.Id, out PreGameLobbyPlayer playFabPlayer))
             {
+                // As in Dispose, a reused entry must no longer toggle this controller's status.
+                playFabPlayer.RemoveListenerOnClickPlayerStatusChange(OnLocalPlayerStatusChanged);
                 preGamePlayFabPlayerPool.Despawn(playFabPlayer);
 
                 // Ownership is checked again against the local player, who may have become the
@@ -257,6 +259,13 @@ namespace Evlemex.OpenCoop
         /// </summary>
         private void OnLobbyCreateAndJoinCompleted(Lobby lobby, int result)
         {
+            // A failed create has no lobby to show: the player goes back to the menu.
+            if (result != LobbyError.Success)
+            {
+                OnDisconnectedFromPreGame();
+                return;
+            }
+
             signalSystemFacade.SubscribeSignal<PlayFabLogin_RequestServerSignal>(OnRequestServer);
 
             preGameView.SetStartButton(true);

@@ -80,7 +80,6 @@ namespace Evlemex.OpenCoop
         {
             PlayFabMultiplayer.OnError -= OnError;
             PlayFabMultiplayer.OnLobbyFindLobbiesCompleted -= OnLobbyFindLobbiesCompleted;
-            searchStarted = false;
         }
     }
 }

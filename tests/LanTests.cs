@@ -5,6 +5,8 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Evlemex.OpenCoop.MirrorAsset;
+using Evlemex.OpenCoop.Signal;
+using Evlemex.Signal;
 using kcp2k;
 using Mirror;
 using UnityEngine;
@@ -93,6 +95,16 @@ namespace OpenCoop.Tests
             Assert.Contains("input InputField: \"\"", sent);
             Assert.Contains("text ChatTitle: \"Team chat\"", run.Run("click ChatViewInput.OnTeamChatButton", "screen"));
             Assert.Contains("text ChatTitle: \"Global chat\"", run.Run("click ChatViewInput.OnGlobalChatButton", "screen"));
+
+            // A team message shows only in the sender's team: the host's player is in team 0.
+            Assert.Contains("text MessageText: \"ours\"",
+                run.Run("click ChatViewInput.OnTeamChatButton", "type ChatView.inputField ours", "click ChatViewInput.OnSendButton", "screen"));
+            MethodInfo rpc = typeof(EvlemexNetworkRoomPlayer).GetMethod("RpcHandleMessage", BindingFlags.Instance | BindingFlags.NonPublic);
+            rpc.Invoke(RoomManager.LocalPlayer, new object[] { "theirs", 2u, false });
+            rpc.Invoke(RoomManager.LocalPlayer, new object[] { "to all", 2u, true });
+            string screen = run.Screen();
+            Assert.DoesNotContain("theirs", screen);
+            Assert.Contains("text MessageText: \"to all\"", screen);
         }
 
         [Fact]
@@ -159,6 +171,18 @@ namespace OpenCoop.Tests
                 "type CreateGameView.lobbyPassword secret", "click CreateGameViewInput.OnCreateLobbyButton", "wait 2", "screen");
             Assert.Equal(1, Count(lobby, "[PreGameMirrorLobbyPlayer]")); // the host's own client needs no password
             Assert.Contains("text Label: \"You\"", lobby);
+
+            // A searching client learns that a password is asked, and neither the key nor the encrypted password.
+            var found = new List<BaseEvlemexDiscoveryResponse>();
+            ProjectContext.Instance.Container.Resolve<ISignalSystemFacade>().SubscribeSignal<OfflineServerFoundSignal>(s => found.Add(s.ServerResponse));
+            var searcher = new GameObject("Searcher").AddComponent<EvlemexNetworkDiscovery>();
+            ProjectContext.Instance.Container.Inject(searcher);
+            CallInternal(searcher, "InitializeRequest", new EvlemexDiscoveryRequest_OccupyMars());
+            searcher.StartDiscovery();
+            run.Run("wait 1");
+            AuthRequest advertised = found.First().authRequestMessage;
+            Assert.True(advertised.usePassword);
+            Assert.True(string.IsNullOrEmpty(advertised.authPassword) && (advertised.encryptionSalt?.Length ?? 0) == 0);
 
             KcpTransport transport = RoomManager.Transport;
             var replies = new List<(int id, byte[] bytes)>();

@@ -124,6 +124,19 @@ namespace OpenCoop.Tests
             party.SendChatMessage("hello", party.RemotePlayers);
             screen = run.Run("wait 0.1", "screen");
             Assert.Matches($"text MessageAuthor: \"\\d\\d:\\d\\d:\\d\\d {other.EntityId}\"[^\\n]*\\s+text MessageText: \"hello\"", screen);
+
+            // Each network left clears the chat and the network id: moving to the other player's new network, then leaving it.
+            party.LeaveNetwork();
+            party.CreateAndJoinNetwork();
+            run.Run("wait 0.1");
+            PlayFabMultiplayerManager.Get().JoinNetwork(party.NetworkId);
+            screen = run.Run("wait 0.1", "type ChatView.inputField again", "click ChatViewInput.OnSendButton", "screen");
+            Assert.DoesNotContain("text MessageText: \"hello\"", screen);
+            Assert.Contains("text MessageText: \"again\"", screen);
+            PlayFabMultiplayerManager.Get().LeaveNetwork();
+            screen = run.Run("wait 0.1", "screen");
+            Assert.DoesNotContain("[ChatMessage]", screen);
+            Assert.Contains("input NetworkIdTextBox: \"\"", screen);
         }
 
         [Fact]
@@ -155,6 +168,23 @@ namespace OpenCoop.Tests
             Assert.Contains($"text IpAddress: \"{lobby.Id}\"", screen);
             Assert.Equal(2, Count(screen, "[PreGameLobbyPlayer]"));
             Assert.Contains(lobby.GetMembers(), m => m.Id == Me(run).EntityId);
+        }
+
+        [Fact]
+        public void SearchOnline_JoiningALobbyThatIsGoneFailsAndStaysInTheSearch()
+        {
+            using HostRun run = LoggedIn();
+            PlayFabAuthenticationContext other = SecondPlayer(run);
+            Lobby lobby = SecondPlayerLobby(run, other, "");
+            Assert.Contains($"text LobbyId: \"{lobby.Id}\"", Search(run));
+            lobby.Leave(other);
+            run.Run("wait 0.1");
+
+            string screen = run.Run("click BaseOnlineServerButton.OnJoinButton", "wait 1", "screen");
+            Assert.Contains("LobbyNotFound", screen);
+            Assert.Contains("[SearchView]", screen);
+            Assert.Null(LobbySettings(run).CurrentLobby);
+            Assert.Contains("LobbyNotFound", run.Run("click BaseOnlineServerButton.OnJoinButton", "wait 1"));
         }
 
         [Fact]

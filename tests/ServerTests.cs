@@ -116,6 +116,15 @@ namespace OpenCoop.Tests
         }
 
         [Fact]
+        public void StartServerMenuSpawnsTheBallInTheGameScene()
+        {
+            using var run = HostRun.Start("--only-mirror");
+            Assert.Contains("== screen: GameScene", run.Run("click EvlemexNetworkRoomManager.StartServerButton", "wait 1", "screen"));
+            NetworkIdentity ball = Assert.Single(NetworkServer.spawned.Values, identity => identity.name == "SpawnPrefab(Clone)");
+            Assert.Equal("GameScene", ball.gameObject.scene.name);
+        }
+
+        [Fact]
         public void MatchedTicketJoinedBySecondPlayerChangesTheServerScene()
         {
             using var run = HostRun.Start();

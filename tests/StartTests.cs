@@ -102,6 +102,12 @@ namespace OpenCoop.Tests
             try { other = Encryption.Decrypt(secret, wrong); }
             catch (CryptographicException) { other = null; }
             Assert.NotEqual("lobby password", other);
+
+            // A fresh nonce every time, and a changed message is refused rather than read.
+            Assert.NotEqual(secret, Encryption.Encrypt("lobby password", key));
+            byte[] changed = Convert.FromBase64String(Encryption.Encrypt("a lobby password longer than a block", key));
+            changed[0] ^= 1;
+            Assert.ThrowsAny<CryptographicException>(() => Encryption.Decrypt(Convert.ToBase64String(changed), key));
         }
 
         [Fact]

@@ -192,8 +192,8 @@ namespace Evlemex.OpenCoop.MirrorAsset
             evlemexNetworkDiscovery.AdvertiseServer();
             ServerChangeScene(GameplayScene);
             // Spawns the first entry of spawnPrefabs with no owner, so that list must not be
-            // empty.
-            SpawnBall();
+            // empty. It waits for the gameplay scene, whose load would destroy it otherwise.
+            loadingSceneAsync.completed += operation => SpawnBall();
         }
         
         [ContextMenu("SpawnBall")]

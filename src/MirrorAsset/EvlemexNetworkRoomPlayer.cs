@@ -58,7 +58,15 @@ namespace Evlemex.OpenCoop.MirrorAsset
             SetPlayerControl(new SetPlayerControlSignal(true));
         }
 
-        public override void OnStopServer() { }
+        public override void OnStopServer()
+        {
+            // A dedicated server never stops the client side, so the subscriptions Register made
+            // in OnStartServer are removed here.
+            if (NetworkManager.singleton.mode == NetworkManagerMode.ServerOnly)
+            {
+                OnStopClient();
+            }
+        }
 
         public override void OnStartClient()
         {
@@ -174,6 +182,11 @@ namespace Evlemex.OpenCoop.MirrorAsset
         [ClientRpc]
         void RpcHandleMessage(string message, uint teamID, bool isGlobal)
         {
+            // A team message is shown only to players of the sender's team.
+            if (!isGlobal && teamID != ((EvlemexNetworkRoomManager)NetworkManager.singleton).LocalPlayer?.teamId)
+            {
+                return;
+            }
             signalSystemFacade.FireSignal<LobbyMessageReceivedSignal>(new LobbyMessageReceivedSignal(message, this));
         }
 

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Lobby = PlayFab.Multiplayer.Lobby;
+using LobbyError = PlayFab.Multiplayer.LobbyError;
 using PlayFabMultiplayer = PlayFab.Multiplayer.PlayFabMultiplayer;
 using PlayFabMultiplayerErrorArgs = PlayFab.Multiplayer.PlayFabMultiplayerErrorArgs;
 
@@ -65,6 +66,7 @@ namespace Evlemex.OpenCoop.PlayFab
                 SearchProperties = searchProperty.Create(1, string.Empty, LobbyStatus.Waiting),
             };
             PlayFabMultiplayer.OnLobbyCreateAndJoinCompleted += OnLobbyCreateAndJoinCompleted;
+            PlayFabMultiplayer.OnLobbySendInviteCompleted -= OnLobbySendInviteCompleted;
             PlayFabMultiplayer.OnLobbySendInviteCompleted += OnLobbySendInviteCompleted;
             // Only the creator gets the owner handler. Joiners get OnLobbyUpdatedClient instead,
             // in OnLobbyJoinCompleted.
@@ -75,9 +77,15 @@ namespace Evlemex.OpenCoop.PlayFab
 
         private void OnLobbyCreateAndJoinCompleted(Lobby lobby, int result)
         {
-            // Unsubscribed at once so a later create does not run this handler twice. The result
-            // code is not checked, so a failed create still stores the lobby and opens chat.
+            // Unsubscribed at once so a later create does not run this handler twice. A failed
+            // create stores no lobby and opens no chat.
             PlayFabMultiplayer.OnLobbyCreateAndJoinCompleted -= OnLobbyCreateAndJoinCompleted;
+            if (result != LobbyError.Success)
+            {
+                Debug.Log($"[Lobby] Create failed: {result}");
+                PlayFabMultiplayer.OnLobbyUpdated -= OnLobbyUpdatedOwner;
+                return;
+            }
             Debug.Log($"[Lobby] Created and joined lobby with ID:{lobby.Id}");
             playFabLobbySystemSettings.CurrentLobby = lobby;
             signalSystemFacade.FireSignal<CreateChatNetworkSignal>();
@@ -275,8 +283,13 @@ namespace Evlemex.OpenCoop.PlayFab
         private void OnLobbyJoinCompleted(Lobby lobby, global::PlayFab.Multiplayer.PFEntityKey newMember, int result)
         {
             Debug.Log($"[Lobby] OnLobbyJoinCompleted {result}");
-            playFabLobbySystemSettings.CurrentLobby = lobby;
             PlayFabMultiplayer.OnLobbyJoinCompleted -= OnLobbyJoinCompleted;
+            // A failed join (the lobby full or gone) is not the current lobby and signals nothing.
+            if (result != LobbyError.Success)
+            {
+                return;
+            }
+            playFabLobbySystemSettings.CurrentLobby = lobby;
 
             // Every successful join adds this handler; leave removes it.
             PlayFabMultiplayer.OnLobbyUpdated += OnLobbyUpdatedClient;
@@ -289,9 +302,10 @@ namespace Evlemex.OpenCoop.PlayFab
         #region Lobby Leave
         public void LeaveLobby()
         {
+            // Removed before it is added: with no current lobby Leave is not called, and the
+            // handler stays subscribed for the next leave, which then runs it once.
+            PlayFabMultiplayer.OnLobbyLeaveCompleted -= OnLobbyLeaveCompleted;
             PlayFabMultiplayer.OnLobbyLeaveCompleted += OnLobbyLeaveCompleted;
-            // With no current lobby Leave is not called, and the completion handler stays
-            // subscribed for the next leave.
             playFabLobbySystemSettings.CurrentLobby?.Leave(playFabLoginSystemSettings.PlayFabAuthenticationContext);
         }
 

@@ -95,6 +95,8 @@ namespace Evlemex.OpenCoop.PlayFab
             // finishes, PlayFabAuthenticationContext and PFEntityKey are not set, so lobby calls
             // made in between use the old values.
             PlayFabMultiplayer.Initialize();
+            // Removed before it is added, so a later login does not handle each error twice.
+            PlayFabMultiplayer.OnError -= ErrorCallback;
             PlayFabMultiplayer.OnError += ErrorCallback;
             CreateEntity();
             signalSystemFacade.FireSignal(new PlayFabLogin_ResultSignal(true));

@@ -79,6 +79,7 @@ namespace Evlemex.OpenCoop.Views
         public virtual void Deinitialize()
         {
             RemoveListeners();
+            UnsubscribeSignals();
             Debug.Log($"BaseOnlineServerButton::Deinitialize");
         }
 
@@ -117,6 +118,7 @@ namespace Evlemex.OpenCoop.Views
             if (PasswordIsCorrect())
             {
                 ResetPasswordObjects();
+                clicked = true;
                 JoinToLobby();
                 return;
             }

@@ -71,6 +71,7 @@ namespace Evlemex.OpenCoop.Views
         public virtual void Deinitialize()
         {
             hostAdress.text = "";
+            UnsubscribeSignals();
             Debug.Log($"ServerButton::Deinitialize");
         }
 

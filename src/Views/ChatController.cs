@@ -55,7 +55,7 @@ namespace Evlemex.OpenCoop.Views
 
         public void Dispose()
         {
-            messages.Clear();
+            ClearMessages();
 
             UnsubscribeSignals();
 
@@ -92,10 +92,8 @@ namespace Evlemex.OpenCoop.Views
                 signalSystemFacade.UnsubscribeSignal<LeaveChatNetworkSignal>(OnLeaveNetwork);
                 signalSystemFacade.UnsubscribeSignal<SendWelcomeMessageSignal>(SendWelcomeMessageSignal);
 
-                // OnNetworkLeft is not removed here; ClearMessages removes it. After a subscribe,
-                // dispose and subscribe cycle without leaving a network, that handler is attached
-                // twice.
                 playFabMultiplayerManager.OnNetworkJoined -= OnNetworkJoined;
+                playFabMultiplayerManager.OnNetworkLeft -= OnNetworkLeft;
                 playFabMultiplayerManager.OnChatMessageReceived -= OnPlayFabMessageReceived;
                 playFabMultiplayerManager.OnRemotePlayerLeft -= OnPlayerLeft;
             }
@@ -242,8 +240,6 @@ namespace Evlemex.OpenCoop.Views
             }
 
             messages.Clear();
-            // Unsubscribes the network-left handler, so it fires once for each subscription.
-            playFabMultiplayerManager.OnNetworkLeft -= OnNetworkLeft;
         }
 
         private void OnPlayFabMessageReceived(object sender, PlayFabPlayer player, string message, ChatMessageType type)

@@ -36,9 +36,12 @@ namespace PlayFab.Multiplayer
 
     public enum PlayFabMultiplayerErrorCode
     {
-        NotInitialized, EntityTokenNotSet, InvalidArgument, LobbyNotFound, LobbyFull, LobbyLocked,
+        NotInitialized = 1, EntityTokenNotSet, InvalidArgument, LobbyNotFound, LobbyFull, LobbyLocked,
         NotLobbyMember, NotLobbyOwner, AlreadyLobbyMember
     }
+
+    /// <summary>A completion event's result: Success, else the PlayFabMultiplayerErrorCode that OnError told.</summary>
+    public static class LobbyError { public const int Success = 0; }
 
     public class PlayFabMultiplayerErrorArgs
     {
@@ -157,6 +160,7 @@ namespace PlayFab.Multiplayer
         public static event Action<MatchmakingTicket> OnMatchmakingTicketStatusChanged;
 
         private static bool initialized;
+        private static PlayFabMultiplayerErrorCode lastError;
         private static readonly HashSet<string> entitiesWithToken = new HashSet<string>();
         private static readonly HashSet<string> listening = new HashSet<string>();
         private static readonly List<Lobby> lobbies = new List<Lobby>();
@@ -203,7 +207,8 @@ namespace PlayFab.Multiplayer
                 OnLobbyInviteListenerStatusChanged?.Invoke(entity, listen ? LobbyInviteListenerStatus.Listening : LobbyInviteListenerStatus.NotListening);
         });
 
-        /// <summary>The creator is owner and member: OnLobbyMemberAdded, then OnLobbyCreateAndJoinCompleted.</summary>
+        /// <summary>The creator is owner and member: OnLobbyMemberAdded, then OnLobbyCreateAndJoinCompleted;
+        /// a failure: OnError, then OnLobbyCreateAndJoinCompleted with no lobby and its code.</summary>
         public static void CreateAndJoinLobby(PFEntityKey creator, LobbyCreateConfiguration createConfiguration, LobbyJoinConfiguration joinConfiguration)
         {
             var search = Copy(createConfiguration?.SearchProperties);
@@ -212,10 +217,11 @@ namespace PlayFab.Multiplayer
             EngineLoop.Post(() =>
             {
                 const string call = "CreateAndJoinLobby";
-                if (!Check(call, creator)) return;
-                if (createConfiguration == null) { Fail(call, PlayFabMultiplayerErrorCode.InvalidArgument, "no LobbyCreateConfiguration"); return; }
-                if (createConfiguration.MaxMemberCount < 1) { Fail(call, PlayFabMultiplayerErrorCode.InvalidArgument, "MaxMemberCount must be at least 1"); return; }
-                if (!CheckSearchKeys(call, search)) return;
+                bool valid = Check(call, creator)
+                    && (createConfiguration != null || Fail(call, PlayFabMultiplayerErrorCode.InvalidArgument, "no LobbyCreateConfiguration"))
+                    && (createConfiguration.MaxMemberCount >= 1 || Fail(call, PlayFabMultiplayerErrorCode.InvalidArgument, "MaxMemberCount must be at least 1"))
+                    && CheckSearchKeys(call, search);
+                if (!valid) { OnLobbyCreateAndJoinCompleted?.Invoke(null, (int)lastError); return; }
                 var lobby = new Lobby(Guid.NewGuid().ToString(), Guid.NewGuid().ToString("N"))
                 {
                     MaxMemberCount = createConfiguration.MaxMemberCount,
@@ -233,19 +239,21 @@ namespace PlayFab.Multiplayer
             });
         }
 
-        /// <summary>OnLobbyJoinCompleted; others: OnLobbyMemberAdded, then OnLobbyUpdated naming the newcomer.</summary>
+        /// <summary>OnLobbyJoinCompleted; others: OnLobbyMemberAdded, then OnLobbyUpdated naming the newcomer.
+        /// A failure: OnError, then OnLobbyJoinCompleted with its code.</summary>
         public static void JoinLobby(PFEntityKey entity, string connectionString, IDictionary<string, string> memberProperties)
         {
             var properties = Copy(memberProperties);
             EngineLoop.Post(() =>
             {
                 const string call = "JoinLobby";
-                if (!Check(call, entity)) return;
                 Lobby lobby = lobbies.FirstOrDefault(l => l.ConnectionString == connectionString);
-                if (lobby == null) { Fail(call, PlayFabMultiplayerErrorCode.LobbyNotFound, $"no lobby has the connection string '{connectionString}'"); return; }
-                if (lobby.IsMember(entity)) { Fail(call, PlayFabMultiplayerErrorCode.AlreadyLobbyMember, $"{entity.Id} is already in lobby {lobby.Id}"); return; }
-                if (lobby.MembershipLock == LobbyMembershipLock.Locked) { Fail(call, PlayFabMultiplayerErrorCode.LobbyLocked, $"lobby {lobby.Id} is locked"); return; }
-                if (lobby.members.Count >= lobby.MaxMemberCount) { Fail(call, PlayFabMultiplayerErrorCode.LobbyFull, $"lobby {lobby.Id} is full ({lobby.MaxMemberCount} members)"); return; }
+                bool valid = Check(call, entity)
+                    && (lobby != null || Fail(call, PlayFabMultiplayerErrorCode.LobbyNotFound, $"no lobby has the connection string '{connectionString}'"))
+                    && (!lobby.IsMember(entity) || Fail(call, PlayFabMultiplayerErrorCode.AlreadyLobbyMember, $"{entity.Id} is already in lobby {lobby.Id}"))
+                    && (lobby.MembershipLock != LobbyMembershipLock.Locked || Fail(call, PlayFabMultiplayerErrorCode.LobbyLocked, $"lobby {lobby.Id} is locked"))
+                    && (lobby.members.Count < lobby.MaxMemberCount || Fail(call, PlayFabMultiplayerErrorCode.LobbyFull, $"lobby {lobby.Id} is full ({lobby.MaxMemberCount} members)"));
+                if (!valid) { OnLobbyJoinCompleted?.Invoke(lobby, entity, (int)lastError); return; }
                 lobby.members.Add(entity);
                 lobby.memberProperties[entity.Id] = new Dictionary<string, string>();
                 Merge(lobby.memberProperties[entity.Id], properties);
@@ -380,6 +388,7 @@ namespace PlayFab.Multiplayer
 
         private static bool Fail(string call, PlayFabMultiplayerErrorCode code, string message)
         {
+            lastError = code;
             var args = new PlayFabMultiplayerErrorArgs { Code = code, Message = $"{call}: {message}" };
             if (OnError != null) OnError(args);
             else Debug.LogError("[PlayFabMultiplayer] " + args);

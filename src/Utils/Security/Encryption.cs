@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
 
@@ -24,36 +25,38 @@ namespace Evlemex.OpenCoop.Utils.Security
 		/// </summary>
 		/// <param name="data"> The string to be encrypted.</param>
 		/// <param name="keyArray"> The key to be used for encryption.</param>
-		/// <returns>A base64 string representing the AES encrypted string.</returns>
+		/// <returns>A base64 string of the nonce, the tag and the AES-GCM encrypted string: a fresh
+		/// random nonce each time, so the same string never encrypts the same way twice.</returns>
 		public static string Encrypt (string data, byte[] keyArray)
 	    {
 			byte[] toEncryptArray = Encoding.UTF8.GetBytes(data);
 		      
-			RijndaelManaged aes = new RijndaelManaged();
-			aes.Key = keyArray;
-			aes.Mode = CipherMode.ECB; 
-			aes.Padding = PaddingMode.PKCS7; 
-			ICryptoTransform cryptoTransform = aes.CreateEncryptor();
-			byte[] encrypted = cryptoTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
-			return Convert.ToBase64String (encrypted, 0, encrypted.Length);
+			byte[] nonce = RandomNumberGenerator.GetBytes(AesGcm.NonceByteSizes.MaxSize);
+			byte[] tag = new byte[AesGcm.TagByteSizes.MaxSize];
+			byte[] encrypted = new byte[toEncryptArray.Length];
+			using (AesGcm aes = new AesGcm(keyArray, tag.Length))
+			{
+				aes.Encrypt(nonce, toEncryptArray, encrypted, tag);
+			}
+			byte[] message = nonce.Concat(tag).Concat(encrypted).ToArray();
+			return Convert.ToBase64String (message, 0, message.Length);
 	    }
 		
 		/// <summary>
 		/// Decrypt is used to decrypt a base64 string representing an AES encrypted string.
 		/// </summary>
-		/// <param name="data"> The AES encrypted string to decrypt.</param>
+		/// <param name="data"> The AES encrypted string to decrypt, as Encrypt returns it.</param>
 		/// <param name="keyArray"> The key to be used for decryption.</param>
-		/// <returns>The decrypted string.</returns>
+		/// <returns>The decrypted string; a wrong key or a changed message throws a CryptographicException.</returns>
 		public static string Decrypt(string data, byte[] keyArray)
 		{
 			byte[] toEncryptArray = Convert.FromBase64String(data);
-
-			RijndaelManaged aes = new RijndaelManaged();
-			aes.Key = keyArray;
-			aes.Mode = CipherMode.ECB;
-			aes.Padding = PaddingMode.PKCS7;
-			ICryptoTransform cryptoTransform = aes.CreateDecryptor();
-			byte[] decrypted = cryptoTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+			int nonceSize = AesGcm.NonceByteSizes.MaxSize, tagSize = AesGcm.TagByteSizes.MaxSize;
+			byte[] decrypted = new byte[toEncryptArray.Length - nonceSize - tagSize];
+			using (AesGcm aes = new AesGcm(keyArray, tagSize))
+			{
+				aes.Decrypt(toEncryptArray.AsSpan(0, nonceSize), toEncryptArray.AsSpan(nonceSize + tagSize), toEncryptArray.AsSpan(nonceSize, tagSize), decrypted);
+			}
 			return Encoding.UTF8.GetString(decrypted);
 		}
 	}
