@@ -57,9 +57,9 @@ namespace Evlemex.OpenCoop
             //Thirth we should load all our scenes related to the current game 
             SceneManager.LoadSceneAsync(evlemexNetworkRoomManager.RoomSceneBackup);
 
-            foreach (var item in evlemexNetworkRoomManager.RoomAdditionalScenes)
+            foreach (var scene in evlemexNetworkRoomManager.RoomAdditionalScenes)
             {
-                SceneManager.LoadSceneAsync(item, LoadSceneMode.Additive);
+                SceneManager.LoadSceneAsync(scene, LoadSceneMode.Additive);
             }
         }
     }
