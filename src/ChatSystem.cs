@@ -73,7 +73,7 @@ namespace Evlemex.OpenCoop
 
         public void OnLocalSendMessage(string message)
         {
-            signalSystemFacade.FireSignal<LobbyMessageReceivedSignal>(new LobbyMessageReceivedSignal(message, (PlayFabPlayer)playFabMultiplayerManager.LocalPlayer));
+            signalSystemFacade.FireSignal<LobbyMessageReceivedSignal>(new LobbyMessageReceivedSignal(message, playFabMultiplayerManager.LocalPlayer));
         }
 
         public void OnPlayFabSendMessage(string message)
