@@ -9,9 +9,9 @@ namespace Evlemex.OpenCoop
     {
 		private readonly IChatSystem chatSystem;
 
-		public ChatSystemFacade(IChatSystem chatSystemFacade)
+		public ChatSystemFacade(IChatSystem chatSystem)
         {
-            chatSystem = chatSystemFacade;
+            this.chatSystem = chatSystem;
         }
 
         /// <summary>

@@ -9,9 +9,9 @@ namespace Evlemex.OpenCoop
     {
         private readonly IInvitationSystem invitationSystem;
 
-        public InvitationSystemFacade(IInvitationSystem invitationSystemFacade)
+        public InvitationSystemFacade(IInvitationSystem invitationSystem)
         {
-            invitationSystem = invitationSystemFacade;
+            this.invitationSystem = invitationSystem;
         }
         public void StartListeningForLobbyInvites(PFEntityKey pFEntityKey)
         {
