@@ -13,9 +13,9 @@ namespace Evlemex.OpenCoop
         private IFriendsListener friendsListener;
 
         [Inject]
-        public void Inject(IFriendsListener lobbyListener)
+        public void Inject(IFriendsListener friendsListener)
         {
-            friendsListener = lobbyListener;
+            this.friendsListener = friendsListener;
         }
 
         public void OnExitInviteFriendViewClick()
