@@ -19,7 +19,7 @@ namespace Evlemex.OpenCoop
 
         void SetNetworkId(string netID);
 
-        void SetInputFiledReadOnly(bool isEditable);
+        void SetInputFiledReadOnly(bool isReadOnly);
         string GetNetworkId();
     }
 }

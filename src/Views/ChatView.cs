@@ -46,9 +46,9 @@ namespace Evlemex.OpenCoop.Views
         /// <summary>
         /// The argument sets readOnly directly, so true makes the box read-only.
         /// </summary>
-        public void SetInputFiledReadOnly(bool isEditable)
+        public void SetInputFiledReadOnly(bool isReadOnly)
         {
-            networkIdTextBox.readOnly = isEditable;
+            networkIdTextBox.readOnly = isReadOnly;
         }
     }
 }
