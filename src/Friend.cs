@@ -73,7 +73,7 @@ namespace Evlemex.OpenCoop
         /// Searches the whole Steam friend list for this friend's Steam id; friends with no
         /// SteamInfo keep the PlayFab values.
         /// </summary>
-        private void CheckIfSteamFriend(global::PlayFab.ClientModels.FriendInfo info, Friend friend)
+        private void CheckIfSteamFriend(FriendInfo info, Friend friend)
         {
             if (info.SteamInfo != null)
             {
