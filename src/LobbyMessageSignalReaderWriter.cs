@@ -11,10 +11,10 @@ namespace Evlemex.OpenCoop
     {
         // Adding writer extensions must be static. The compiler will 
         // find these extension automatically 
-        public static void WriteLobbyMessageSignal(this NetworkWriter writer, LobbyMessageSentSignal dateTime) 
+        public static void WriteLobbyMessageSignal(this NetworkWriter writer, LobbyMessageSentSignal lobbyMessageSentSignal) 
         { 
             // Only Message goes over the wire; any other field of the signal is lost in transit.
-            writer.WriteString(dateTime.Message);
+            writer.WriteString(lobbyMessageSentSignal.Message);
         }
 
         public static LobbyMessageSentSignal ReadLobbyMessageSignal(this NetworkReader reader) 
