@@ -26,13 +26,13 @@ namespace Evlemex.OpenCoop
 
         [Inject]
         public void Inject(
-            IMainMenuView lobbyView,
+            IMainMenuView mainMenuView,
             IRoot rootFacade,
             PlayFab.IPlayFabLobbySystemSettings playFabLobbySystemSettings,
             EvlemexNetworkRoomManager evlemexNetworkRoomManager,
             ILoginController loginController)
         {
-            mainMenuView = lobbyView;
+            this.mainMenuView = mainMenuView;
             this.rootFacade = rootFacade;
             this.playFabLobbySystemSettings = playFabLobbySystemSettings;
             this.loginController = loginController;
