@@ -10,9 +10,9 @@ namespace Evlemex.OpenCoop
     {
         private readonly ISearchSystem searchSystem;
 
-        public SearchSystemFacade(ISearchSystem searchSystemFacade)
+        public SearchSystemFacade(ISearchSystem searchSystem)
         {
-            searchSystem = searchSystemFacade;
+            this.searchSystem = searchSystem;
         }
 
         /// <summary>
