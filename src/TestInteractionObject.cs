@@ -117,9 +117,9 @@ namespace Evlemex.OpenCoop
         {
             // The cast yields null if the injected facade is of another type, and the call below
             // then throws.
-            OccupyMarsPlayerReflectionFacade occupyMarsPlayerReflectionFacadePlayerReflectionFacade = playerReflectionSystemFacade as OccupyMarsPlayerReflectionFacade;
+            OccupyMarsPlayerReflectionFacade occupyMarsPlayerReflectionFacade = playerReflectionSystemFacade as OccupyMarsPlayerReflectionFacade;
             
-            occupyMarsPlayerReflectionFacadePlayerReflectionFacade.TestInteractionObjectMethodOnIntertact(networkId);
+            occupyMarsPlayerReflectionFacade.TestInteractionObjectMethodOnIntertact(networkId);
         }
         /// <summary>
         /// Authority is given before SimulateStart, so the Command later sent from OnHostResponse
