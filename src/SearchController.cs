@@ -121,7 +121,7 @@ namespace Evlemex.OpenCoop
 			this.SubscribeTimerSignals();
 
 			this.searchSystemFacade.SearchRoom(searchView.GetRequestData());
-			this.timerSystemFacade.InitializeTimer(120);
+			this.timerSystemFacade.InitializeTimer(Keys.Keys.DiscoveryValues.LOBBY_SEARCHING_DURATION);
 
 			this.searchView.SetServersPanel(true);
 			this.searchView.SetTimerParentPanel(true);
@@ -173,7 +173,7 @@ namespace Evlemex.OpenCoop
 
 			this.SubscribeTimerSignals();
 
-			this.timerSystemFacade.InitializeTimer(120);
+			this.timerSystemFacade.InitializeTimer(Keys.Keys.DiscoveryValues.LOBBY_SEARCHING_DURATION);
 
 			this.searchView.SetServersPanel(true);
 			this.searchView.SetTimerParentPanel(true);
