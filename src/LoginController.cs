@@ -87,11 +87,11 @@ namespace Evlemex.OpenCoop
 
         public void OnLoginWithExistCustomIDClick()
         {
-            string value = loginView.SpecificID;
+            string specificID = loginView.SpecificID;
             // An empty ID skips the login call but still closes the ID panel.
-            if (value != "")
+            if (specificID != "")
             {
-                playFabLoginSystemFacade.PlayFabLoginWithExistCustomID(value);
+                playFabLoginSystemFacade.PlayFabLoginWithExistCustomID(specificID);
             }
             loginView.ShowSpecificLoginPanel(false);
         }
