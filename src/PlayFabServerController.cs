@@ -105,7 +105,7 @@ namespace Evlemex.OpenCoop
         {
             // IDs are compared as strings; if no entry matches, Find returns null and Remove(null)
             // leaves the list unchanged, yet an update is still sent.
-            ConnectedPlayer player = connectedPlayers.Find(varPlayer => varPlayer.PlayerId.Equals
+            ConnectedPlayer player = connectedPlayers.Find(connectedPlayer => connectedPlayer.PlayerId.Equals
             (playFabServerPlayerDisconnectedSignal.ConnectedPlayer.PlayerId.ToString()));
 
             connectedPlayers.Remove(player);
