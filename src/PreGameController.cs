@@ -362,7 +362,7 @@ namespace Evlemex.OpenCoop
         {
             // A missing property counts as not ready. A present value must be a bool string such
             // as "True", or bool.Parse throws FormatException.
-            bool memberStatus = lobby.GetMemberProperties(member).TryGetValue(Keys.Keys.Lobby.READY_STATUS, out string readyStatus);
+            lobby.GetMemberProperties(member).TryGetValue(Keys.Keys.Lobby.READY_STATUS, out string readyStatus);
             RefreshPlayerStatus(member, readyStatus != null && bool.Parse(readyStatus));
         }
 
@@ -372,7 +372,7 @@ namespace Evlemex.OpenCoop
         /// </summary>
         private void UpdateNetworkId(Lobby lobby)
         {
-            bool isSuccess = lobby.GetMemberProperties(lobbyOwner).TryGetValue(Keys.Keys.PlayFab.NETWORK_ID, out string networkId);
+            lobby.GetMemberProperties(lobbyOwner).TryGetValue(Keys.Keys.PlayFab.NETWORK_ID, out string networkId);
             if (PlayFabMultiplayerManager.Get().NetworkId != null)
             {
                 Debug.LogError($"Already connected to Network {PlayFabMultiplayerManager.Get().NetworkId}");
