@@ -16,8 +16,7 @@ namespace Evlemex.OpenCoop.Utils.Security
         {
 			RijndaelManaged cipher = new RijndaelManaged();
 			cipher.GenerateKey ();
-			byte[] key = cipher.Key;
-			return key;
+			return cipher.Key;
         }
 
 		/// <summary>
