@@ -49,12 +49,12 @@ namespace Evlemex.OpenCoop.Utils.Security
 		/// <returns>The decrypted string; a wrong key or a changed message throws a CryptographicException.</returns>
 		public static string Decrypt(string data, byte[] keyArray)
 		{
-			byte[] toEncryptArray = Convert.FromBase64String(data);
+			byte[] toDecryptArray = Convert.FromBase64String(data);
 			int nonceSize = AesGcm.NonceByteSizes.MaxSize, tagSize = AesGcm.TagByteSizes.MaxSize;
-			byte[] decrypted = new byte[toEncryptArray.Length - nonceSize - tagSize];
+			byte[] decrypted = new byte[toDecryptArray.Length - nonceSize - tagSize];
 			using (AesGcm aes = new AesGcm(keyArray, tagSize))
 			{
-				aes.Decrypt(toEncryptArray.AsSpan(0, nonceSize), toEncryptArray.AsSpan(nonceSize + tagSize), toEncryptArray.AsSpan(nonceSize, tagSize), decrypted);
+				aes.Decrypt(toDecryptArray.AsSpan(0, nonceSize), toDecryptArray.AsSpan(nonceSize + tagSize), toDecryptArray.AsSpan(nonceSize, tagSize), decrypted);
 			}
 			return Encoding.UTF8.GetString(decrypted);
 		}
