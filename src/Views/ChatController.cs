@@ -224,7 +224,7 @@ namespace Evlemex.OpenCoop.Views
             playFabMultiplayerManager.JoinNetwork(chatView.GetNetworkId());
         }
 
-        private void OnNetworkLeft(object obj, string log)
+        private void OnNetworkLeft(object sender, string networkId)
         {
             chatView.ClearNetworkInput();
             ClearMessages();
