@@ -10,9 +10,9 @@ namespace Evlemex.OpenCoop.Views
             base.OnCreated(button);
         }
 
-        protected override void Reinitialize(EvlemexNetworkRoomPlayer networkConnection, T button)
+        protected override void Reinitialize(EvlemexNetworkRoomPlayer evlemexNetworkRoomPlayer, T button)
         {
-            button.Initialize(networkConnection);
+            button.Initialize(evlemexNetworkRoomPlayer);
         }
 
         protected override void OnDespawned(T button)
