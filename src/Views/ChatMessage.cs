@@ -22,8 +22,7 @@ namespace Evlemex.OpenCoop.Views
         {
             messageText.text = lobbyMessageReceivedSignal.Message;
 
-            DateTime dateTime = DateTime.Now;
-            time = dateTime.ToString("HH:mm:ss");
+            time = DateTime.Now.ToString("HH:mm:ss");
 
             if (PlayFabMultiplayerManager.Get().NetworkId == null)
             {
