@@ -50,15 +50,15 @@ namespace Evlemex.OpenCoop.MirrorAsset
 
         [Inject]
         public void Inject(IRoot root, ISignalSystemFacade signalSystemFacade, 
-            EvlemexNetworkAuthenticator evlemexNetworkAuthenticator, IPlayFabLobbySystemSettings playFabMatchmakingSystemSettings)
+            EvlemexNetworkAuthenticator evlemexNetworkAuthenticator, IPlayFabLobbySystemSettings playFabLobbySystemSettings)
         {
             this.root = root;
             this.signalSystemFacade = signalSystemFacade;
             this.evlemexNetworkAuthenticator = evlemexNetworkAuthenticator;
-            playFabLobbySystemSettings = playFabMatchmakingSystemSettings;
+            this.playFabLobbySystemSettings = playFabLobbySystemSettings;
             // Assumes the configured transport is a KcpTransport; any other transport makes this
             // cast throw during injection.
-            playFabMatchmakingSystemSettings.KcpTransport = (KcpTransport) transport;
+            playFabLobbySystemSettings.KcpTransport = (KcpTransport) transport;
         }
 
         public override void OnValidate()
