@@ -61,7 +61,7 @@ namespace Evlemex.OpenCoop.PlayFab
             {
                 // Four is the co-op cap. The search property created below starts the member count
                 // at 1 for the creator alone.
-                MaxMemberCount = 4,
+                MaxMemberCount = Keys.Keys.DiscoveryValues.MAX_PLAYERS_PER_LOBBY,
                 AccessPolicy = global::PlayFab.Multiplayer.LobbyAccessPolicy.Public,
                 SearchProperties = searchProperty.Create(1, string.Empty, LobbyStatus.Waiting),
             };
