@@ -138,9 +138,9 @@ namespace Evlemex.OpenCoop.PlayFab
             signalSystemFacade.FireSignal<LobbyInvitesSignal>();
         }
 
-        private void ErrorCallback(PlayFabError errorCallback)
+        private void ErrorCallback(PlayFabError error)
         {
-            Debug.Log($"[PlayFabLoginSystem] Something went wrong...See more at:{errorCallback}");
+            Debug.Log($"[PlayFabLoginSystem] Something went wrong...See more at:{error}");
         }
 
         private void ErrorCallback(PlayFabMultiplayerErrorArgs args)
