@@ -364,8 +364,8 @@ namespace Evlemex.OpenCoop.PlayFab
             // filled address means a client already got it from lobby properties.
             if (playFabLobbySystemSettings.Address.Equals(string.Empty))
             {
-                var requestMultiplayerServerResponse = CreateServerRequest();
-                PlayFabMultiplayerAPI.RequestMultiplayerServer(requestMultiplayerServerResponse, OnRequestMultiplayerServer, OnRequestMultiplayerServerError);
+                var requestMultiplayerServerRequest = CreateServerRequest();
+                PlayFabMultiplayerAPI.RequestMultiplayerServer(requestMultiplayerServerRequest, OnRequestMultiplayerServer, OnRequestMultiplayerServerError);
             }
             else
             {
