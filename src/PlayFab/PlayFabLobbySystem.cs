@@ -96,11 +96,11 @@ namespace Evlemex.OpenCoop.PlayFab
             if (playFabLobbySystemSettings.CurrentLobby == null)
                 return;
 
-            var memberProperties = playFabLobbySystemSettings.CurrentLobby.GetMembers();
+            var members = playFabLobbySystemSettings.CurrentLobby.GetMembers();
             // Example: three members give "3" under number_key1, the key the search filter reads
             // for player count.
             Dictionary<string, string> properties = new Dictionary<string, string> { 
-                { "number_key1",memberProperties.Count.ToString() } 
+                { "number_key1",members.Count.ToString() } 
             };
             // The TryGetOwner result is ignored, so ownerKey may be default and its Id null. The
             // comparison then is false and nothing is posted.
