@@ -477,11 +477,11 @@ namespace Evlemex.OpenCoop.PlayFab
             // The epoch is offset 8 hours from Unix time, so the first part is Unix seconds minus
             // 28800. Convert.ToInt32 rounds, and it will overflow some decades after 1970.
             DateTime startTime = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
-            double tmepTime = (DateTime.UtcNow - startTime).TotalSeconds;
+            double secondsSinceStart = (DateTime.UtcNow - startTime).TotalSeconds;
 
             // Example: 1700000000 seconds gives 0x6553CB80 here as the first segment. Each random
             // segment is below 1e9, so at most 8 hex digits.
-            var result = string.Format("{0:X}", Convert.ToInt32(tmepTime)) + "-"
+            var result = string.Format("{0:X}", Convert.ToInt32(secondsSinceStart)) + "-"
                 + string.Format("{0:X}", random.Next(1000000000)) + "-"
                 + string.Format("{0:X}", random.Next(1000000000)) + "-"
                 + string.Format("{0:X}", random.Next(1000000000)) + "-"

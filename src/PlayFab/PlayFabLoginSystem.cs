@@ -170,9 +170,9 @@ namespace Evlemex.OpenCoop.PlayFab
         public string GenerateGUID()
         {
             DateTime startTime = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
-            double tmepTime = (DateTime.UtcNow - startTime).TotalSeconds;
+            double secondsSinceStart = (DateTime.UtcNow - startTime).TotalSeconds;
 
-            var result = string.Format("{0:X}", Convert.ToInt32(tmepTime)) + "-"
+            var result = string.Format("{0:X}", Convert.ToInt32(secondsSinceStart)) + "-"
                 + string.Format("{0:X}", NextSecureNumber(1000000000)) + "-"
                 + string.Format("{0:X}", NextSecureNumber(1000000000)) + "-"
                 + string.Format("{0:X}", NextSecureNumber(1000000000)) + "-"
