@@ -150,21 +150,21 @@ namespace Evlemex.OpenCoop.PlayFab
 
         public string GetUniqueID(bool generateNewIDState = false)
         {
-            string newGeneratedGUID;
+            string uniqueID;
             // The ID is kept per device in PlayerPrefs under "guid", so custom-ID login reuses one
             // account unless a new ID is asked for.
             if (PlayerPrefs.HasKey("guid") && !generateNewIDState)
             {
-                newGeneratedGUID = PlayerPrefs.GetString("guid");
+                uniqueID = PlayerPrefs.GetString("guid");
             }
             else
             {
-                newGeneratedGUID = GenerateGUID();
+                uniqueID = GenerateGUID();
                 // Overwriting the stored ID points later auto logins at a new account.
-                PlayerPrefs.SetString("guid", newGeneratedGUID);
+                PlayerPrefs.SetString("guid", uniqueID);
             }
 
-            return newGeneratedGUID;
+            return uniqueID;
         }
 
         public string GenerateGUID()
