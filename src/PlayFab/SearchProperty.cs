@@ -29,11 +29,11 @@ namespace Evlemex.OpenCoop.PlayFab
         {
             var updatedLobbyData = GetCurrentLobbyData(currentLobby);
 
-            foreach(var key in propertyToUpdate)
+            foreach(var property in propertyToUpdate)
             {
                 // The indexer adds a missing key or replaces an existing one, and never throws on
                 // duplicates.
-                updatedLobbyData.SearchProperties[key.Key] = key.Value;
+                updatedLobbyData.SearchProperties[property.Key] = property.Value;
             }
 
             return updatedLobbyData;
