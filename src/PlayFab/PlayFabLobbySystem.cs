@@ -376,13 +376,12 @@ namespace Evlemex.OpenCoop.PlayFab
         private RequestMultiplayerServerRequest CreateServerRequest()
         {
             Debug.Log("Created server request... waiting for an answer...");
-            var requestMultiplayerServerRequest = new RequestMultiplayerServerRequest
+            return new RequestMultiplayerServerRequest
             {
                 BuildId = playFabLobbySystemSettings.BuildID,
                 SessionId = System.Guid.NewGuid().ToString(),
                 PreferredRegions = new List<string>() { AzureRegion.NorthEurope.ToString() }
             };
-            return requestMultiplayerServerRequest;
         }
 
         private void OnRequestMultiplayerServer(RequestMultiplayerServerResponse response)

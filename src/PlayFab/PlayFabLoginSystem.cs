@@ -69,24 +69,22 @@ namespace Evlemex.OpenCoop.PlayFab
 
         private LoginWithCustomIDRequest CreateCustomID()
         {
-            var request = new LoginWithCustomIDRequest()
+            return new LoginWithCustomIDRequest()
             {
                 TitleId = PlayFabSettings.TitleId,
                 CreateAccount = true,
                 CustomId = GetUniqueID()
             };
-            return request;
         }
 
         private LoginWithSteamRequest CreateSteamID()
         {
-            var request = new LoginWithSteamRequest()
+            return new LoginWithSteamRequest()
             {
                 TitleId = PlayFabSettings.TitleId,
                 CreateAccount = true,
                 SteamTicket = services.GetAuthTicket()
             };
-            return request;
         }
 
         private void OnLoginSuccess(LoginResult result)
@@ -172,13 +170,11 @@ namespace Evlemex.OpenCoop.PlayFab
             DateTime startTime = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
             double secondsSinceStart = (DateTime.UtcNow - startTime).TotalSeconds;
 
-            var result = string.Format("{0:X}", Convert.ToInt32(secondsSinceStart)) + "-"
+            return string.Format("{0:X}", Convert.ToInt32(secondsSinceStart)) + "-"
                 + string.Format("{0:X}", NextSecureNumber(1000000000)) + "-"
                 + string.Format("{0:X}", NextSecureNumber(1000000000)) + "-"
                 + string.Format("{0:X}", NextSecureNumber(1000000000)) + "-"
                 + string.Format("{0:X}", NextSecureNumber(1000000000));
-
-            return result;
         }
 
         private static int NextSecureNumber(int maxValue)
