@@ -30,13 +30,13 @@ namespace Evlemex.OpenCoop.PlayFab
         {
             JsonObject playerSuitInfo = new JsonObject()
             {
-                { OccupyMars.PLAYER_SUIT_COLOR.ToString(), "Red"}
+                { OccupyMars.PLAYER_SUIT_COLOR, "Red"}
             };
 
             JsonObject playerFaceInfo = new JsonObject()
             {
-                { OccupyMars.PLAYER_FACE_TYPE.ToString(), "Oval" },
-                { OccupyMars.PLAYER_HAIR_COLOR.ToString(), "Blonde"}
+                { OccupyMars.PLAYER_FACE_TYPE, "Oval" },
+                { OccupyMars.PLAYER_HAIR_COLOR, "Blonde"}
             };
 
             // Each entry is a JSON object serialized to a string, because user data holds string
@@ -45,8 +45,8 @@ namespace Evlemex.OpenCoop.PlayFab
             {
                 Data = new System.Collections.Generic.Dictionary<string, string>
                 {
-                    {OccupyMars.PLAYER_SUIT.ToString(), playerSuitInfo.ToString() },
-                    {OccupyMars.PLAYER_FACE.ToString(), playerFaceInfo.ToString() }
+                    {OccupyMars.PLAYER_SUIT, playerSuitInfo.ToString() },
+                    {OccupyMars.PLAYER_FACE, playerFaceInfo.ToString() }
                 }
             };
             // Runs asynchronously; the outcome is only logged, and no signal or retry follows
