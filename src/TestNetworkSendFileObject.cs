@@ -25,7 +25,7 @@ namespace Evlemex.OpenCoop
         private double sendTime;
 
         [Inject]
-        public void Inject_INetworkRandom(EvlemexNetworkRoomManager roomManager)
+        public void Inject_INetworkSendFileObject(EvlemexNetworkRoomManager roomManager)
         {
             this.roomManager_INetworkSendFileObject = roomManager;
         }
